@@ -17,6 +17,15 @@ public class GameManager
         NotStart, PreStart, Start, Retry, End, Pause
     }
 
+    /// <summary>
+    /// 教程轮数，与GuideRound比较
+    /// </summary>
+    public static class NewGuideRoundEnum
+    {
+        public const int First = 1;
+        public const int Second = 2;
+    }
+
     public bool timeTextStayFlag;
 
     /// <summary>

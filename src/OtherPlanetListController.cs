@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Unlock view for the planet list: block config 100 supplies the planets, and newly unlocked ones
 /// play the "bomb" animation one at a time, each finished by a timed SetCurrentObj call.
 /// </summary>
-public class OtherPlanetListController : HorizontalScrollList
+public class OtherPlanetListController : PlanetHorizontalList
 {
     public Animator anim;
     public string planetUnlockAnimName;

@@ -92,9 +92,9 @@ public class Player : MonoBehaviour
     }
 
     void Update () {
-        // Physics is left untouched while the game is in Init, PreStart or Pause, so the piece
+        // Physics is left untouched while the game is in NotStart, PreStart or Pause, so the piece
         // keeps whatever state the pause code gave it.
-        if (GameManager.GetInstance().gameStatus == GameManager.gameStatusEnum.Init ||
+        if (GameManager.GetInstance().gameStatus == GameManager.gameStatusEnum.NotStart ||
             GameManager.GetInstance().gameStatus == GameManager.gameStatusEnum.PreStart ||
             GameManager.GetInstance().gameStatus == GameManager.gameStatusEnum.Pause)
         {
@@ -232,6 +232,19 @@ public class Player : MonoBehaviour
         rigbody.AddForce (new Vector3 (0, playerfactory.upSpeed, 0), ForceMode2D.Impulse);
 
         initPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+
+        // Until the guide is passed, the round's first move starts its hints.
+        if (!gameManager.NewGuide)
+        {
+            if (gameManager.GuideRound == GameManager.NewGuideRoundEnum.First)
+            {
+                newGuideModel.ActiveBlock();
+            }
+            else
+            {
+                newGuideModel.ActiveEnergyBall();
+            }
+        }
     }
 
     public void ActiveDead ()
