@@ -401,7 +401,6 @@ public class Player : MonoBehaviour
     {
         currentPlayer.Resume();
         rigbody.velocity = new Vector3(0, 0, 0);
-        rigbody.gravityScale = playerfactory.gravityScale;
     }
 
     /// <summary>

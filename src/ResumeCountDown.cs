@@ -15,7 +15,7 @@ public class ResumeCountDown : TimeCountDown {
     protected override void LaterTimeCountDown()
     {
         Vector2 pos;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, relatedObj.transform.position, canvas.GetComponent<Camera>(), out pos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Camera.main.WorldToScreenPoint(relatedObj.transform.position), canvas.GetComponent<Camera>(), out pos);
 
         this.gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
     }
