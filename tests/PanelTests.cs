@@ -109,7 +109,9 @@ public class PanelTests
     public void PauseStopsPlayAndResumeCountsDownOverThePlayerThenPlayGoesOn()
     {
         NewGame();
-        Play.Do("click ButtonStart", "wait 4.5");
+        Play.Do("click ButtonStart", "wait 3.1", "click ButtonPause", "click ButtonHexagon", "wait 3.05");
+        Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
+        Play.Do("tap", "wait 1.5");
         Transform player = Play.Find<Player>("Player").transform;
         Assert.Contains("[PausePanel]", Play.Do("click ButtonPause"));
         float y = player.position.y;
