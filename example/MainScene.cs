@@ -58,11 +58,15 @@ public static class MainScene
         GameObject playerObj = Make("Player", initObj);
         playerObj.AddComponent<Rigidbody2D>();
         playerObj.AddComponent<CircleCollider2D>().radius = 0.2f;
+        // The bodies start before the Player hides two of them.
+        GameObject lightPlayer = Body("LightPlayer", playerObj);
+        GameObject darkPlayer = Body("DarkPlayer", playerObj);
+        GameObject intoSunPlayer = Body("IntoSunPlayer", playerObj);
         Player player = playerObj.AddComponent<Player>();
         player.intoSunAnim = playerObj.AddComponent<Animator>();
-        player.lightPlayer = Body("LightPlayer", playerObj);
-        player.darkPlayer = Body("DarkPlayer", playerObj);
-        player.intoSunPlayer = Body("IntoSunPlayer", playerObj);
+        player.lightPlayer = lightPlayer;
+        player.darkPlayer = darkPlayer;
+        player.intoSunPlayer = intoSunPlayer;
         player.invincibleObj = Make("Shield", playerObj);
         player.sunOutCircle = sunOutCircle;
         init.player = playerObj;

@@ -12,7 +12,7 @@ public class PlayerSub : MonoBehaviour {
 
     private Transform firstChild = null;
 
-    void Awake()
+    void Start()
     {
         // The first child must exist before Pause or Resume is called.
         firstChild = transform.GetChild(0);
