@@ -263,7 +263,7 @@ public static class MainScene
         GalaxyPlanetListController galaxy = galaxyList.AddComponent<GalaxyPlanetListController>();
         galaxy.planetButtonController = buttons;
         GameObject item = ListItem(galaxyList, "Item");
-        item.AddComponent<Animator>();
+        item.AddComponent<Animator>().SetNext("PlanetGalaxyItemUnlockIn", "PlanetGalaxyItemUnlockIdle");
         Ui("TextNew", item, 0, 120, 100, 40);
         PlanetItem planetItem = item.AddComponent<PlanetItem>();
         planetItem.upText = InfoCard(item, "UpText");

@@ -27,7 +27,7 @@ public static class Session
     /// <summary>Runs one command and returns what the screen shows after it.</summary>
     public static string Do(string line)
     {
-        string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+        string[] parts = line.TrimStart().Split(new[] { ' ' }, 2);
         string rest = parts.Length > 1 ? parts[1] : "";
         switch (parts[0])
         {

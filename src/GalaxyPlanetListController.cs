@@ -200,7 +200,7 @@ public class GalaxyPlanetListController : MonoBehaviour
             {
                 continue;
             }
-                number.GetComponent<UnityEngine.UI.Text>().text = gameManager.AccScore +"/"+ config.ScoreLimit + "";
+                number.GetComponent<UnityEngine.UI.Text>().text = "(" + gameManager.AccScore +"/"+ config.ScoreLimit + ")";
             
 
 

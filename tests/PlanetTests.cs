@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PlanetTests
+{
+    // A restart on a save holding these keys (the guide passed).
+    static void Saved(int accScore, int lastUnlock, string language = "en")
+    {
+        Play.NewInstall(language);
+        ObscuredPrefs.SetInt("accScore", accScore);
+        ObscuredPrefs.SetInt("lastGameUnlockAccScore", lastUnlock);
+        ObscuredPrefs.SetBool("newGuide", true);
+        ObscuredPrefs.SetInt("guideRound", 2);
+        ObscuredPrefs.Save();
+        Play.Restart(language);
+    }
+
+    static string Names(List<GameObject> list) { return string.Join(",", list.Select(o => o.name)); }
+
+    static GameObject Item(string name, System.Type type)
+    {
+        return Host.Objects.First(o => o.name == name && o.activeInHierarchy && o.GetComponent(type) != null);
+    }
+
+    static string Touch(string what, GameObject obj)
+    {
+        Vector3 p = obj.transform.position;
+        return Play.Do(what + " " + p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    // Ends a round on 9 scores from accScore 19 (61): two galaxy planets queued, then the end panel.
+    static void RoundUnlockingTwo()
+    {
+        Saved(19, 0);
+        Play.Do("click ButtonStart", "wait 3.1");
+        for (int i = 0; i < 9; i++) Play.Game.AddScore();
+        Play.Find<Player>("Player").CircleKnockDead();
+        Play.Do("click ButtonClose", "wait 3");
+    }
+
+    [Fact]
+    public void SolarBlockTouchedByThePlayerAddsChipsUntilItsLimitUnlocksItOnce()
+    {
+        Saved(0, 0);
+        Play.Do("click ButtonStart", "wait 3.1");
+        GameObject mercury = BlockFactory.instance.specialBlockPrefabs.First(o => o.name == "Mercury");
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject block = (GameObject)Object.Instantiate(mercury);
+            block.transform.position = Play.Find<Player>("Player").transform.position;
+            Play.Do("wait 0.05");
+            Assert.False(block.activeInHierarchy && block.GetComponent<Block>() != null && Host.Objects.Contains(block));
+        }
+        Assert.Equal(5, Play.Game.GetSpecialBlockChipNum("Mercury"));
+        Assert.Equal(1, Play.Game.GetOwnedSpecialBlocksNum());
+        Assert.Equal(new[] { "Mercury" }, ResourceManager.GetInstance().increasedUnlockSpecialBlockNames);
+        Assert.Equal("Mercury", (string)Play.Game.LastSpecialBlockName);
+        Assert.Equal("Mercury", UIManager.instance.endBannerController.NextName);
+
+        Play.Restart();
+        Assert.Equal(5, Play.Game.GetSpecialBlockChipNum("Mercury"));
+        Assert.Equal("Mercury", (string)Play.Game.LastSpecialBlockName);
+    }
+
+    [Fact]
+    public void ChipsStopAtEachLimitAndCountOwnedBlocks()
+    {
+        Saved(0, 0);
+        for (int i = 0; i < 12; i++) Play.Game.AddSpecialBlockChip("Venus(Clone)", 1);
+        for (int i = 0; i < 4; i++) Play.Game.AddSpecialBlockChip("Mercury", 1);
+        Assert.Equal(10, Play.Game.GetSpecialBlockChipNum("Venus"));
+        Assert.Equal(4, Play.Game.GetSpecialBlockChipNum("Mercury"));
+        Assert.Equal(0, Play.Game.GetSpecialBlockChipNum("Earth"));
+        Assert.Equal(1, Play.Game.GetOwnedSpecialBlocksNum());
+        Assert.Equal(new[] { "Venus" }, ResourceManager.GetInstance().increasedUnlockSpecialBlockNames);
+        Assert.Equal("Venus", (string)Play.Game.LastSpecialBlockName);
+    }
+
+    [Fact]
+    public void AccumulatedScoreOwnsPlanetsUpToTheLastUnlockAndQueuesNewerOnesThenOwnsThemOneByOne()
+    {
+        Saved(100, 20);
+        ResourceManager resources = ResourceManager.GetInstance();
+        Assert.Equal("Kepler-22b", Names(resources.OwnedUnlockBlockPrefabs));
+        Assert.Equal(new[] { "Alpha Centauri Bb", "55Cancrie" }, resources.IncreasedUnlockBlockNames);
+        Assert.Equal("55CancrieIntro", resources.BlockTitle);
+        Assert.Equal(200, (int)Play.Game.NextLevelScore);
+
+        resources.AddBlocks(true);
+        Assert.Equal(2, resources.IncreasedUnlockBlockNames.Count);
+        resources.AddOwnednUnlockBlock();
+        Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(resources.OwnedUnlockBlockPrefabs));
+        Assert.Equal(new[] { "55Cancrie" }, resources.IncreasedUnlockBlockNames);
+        Assert.Equal(60, (int)Play.Game.LastGameUnlockAccScore);
+        Assert.Equal(1, (int)Play.Game.NewUnlockBlockNum);
+
+        Play.Restart();
+        Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(ResourceManager.GetInstance().OwnedUnlockBlockPrefabs));
+        Assert.Equal(new[] { "55Cancrie" }, ResourceManager.GetInstance().IncreasedUnlockBlockNames);
+    }
+
+    [Theory]
+    [InlineData(0, 20)]
+    [InlineData(20, 60)]
+    [InlineData(59, 60)]
+    [InlineData(7999, 8000)]
+    [InlineData(8000, 8000)]
+    [InlineData(9000, 8000)]
+    public void NextLevelScoreIsTheFirstLimitAboveTheTotalCappedAtTheMax(int accScore, int next)
+    {
+        Saved(accScore, 0);
+        Assert.Equal(next, (int)Play.Game.NextLevelScore);
+    }
+
+    [Fact]
+    public void GameOverQueuesThePlanetsThatTheRoundsScoreReached()
+    {
+        RoundUnlockingTwo();
+        Assert.Equal(61, (int)Play.Game.AccScore);
+        Assert.Equal(new[] { "Kepler-22b", "Alpha Centauri Bb" }, ResourceManager.GetInstance().IncreasedUnlockBlockNames);
+        Assert.True(Play.Shown("TextNewPlanet"));
+        ResourceManager.GetInstance().AddBlocks(false);
+        Assert.Equal(2, ResourceManager.GetInstance().IncreasedUnlockBlockNames.Count);
+    }
+
+    [Fact]
+    public void PlanetPanelRevealsNewPlanetsOnTapShowsInfoOnHoldSwitchesTabsSharesAndGoesBack()
+    {
+        RoundUnlockingTwo();
+        string screen = Play.Do("click BtnBack", "wait 1.5");
+        Assert.Contains("[PlanetPanel] Number: (61/20) | Number: (61/60) | Number: (61/100)", screen);
+        Assert.Contains("does not take input", Play.Do("click ButtonShare "));
+
+        GameObject kepler = Item("Kepler-22b", typeof(PlanetItem));
+        Touch("down", kepler);
+        Touch("up", kepler);
+        screen = Play.Do("wait 1.5");
+        Assert.Contains("[PlanetPanel] Title: (Kepler-22b) | Number: (61/60)", screen);
+        Assert.Equal("Kepler-22b", Names(ResourceManager.GetInstance().OwnedUnlockBlockPrefabs));
+        Assert.True(Item("Alpha Centauri Bb", typeof(PlanetItem)).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("PlanetGalaxyItemUnlockIn"));
+
+        Touch("down", kepler);
+        Touch("move", kepler);
+        Assert.True(kepler.transform.Find("DownText").gameObject.activeSelf);
+        Assert.Equal("Kepler-22b", kepler.transform.Find("DownText/Title").GetComponent<Text>().text);
+        Touch("up", kepler);
+
+        Assert.Contains("asked: share: I just discovered Kepler-22b", Play.Do("click ButtonShare "));
+        Play.Do("click SolarBtn");
+        Assert.True(Play.Shown("GalaxyBtnUnSelect"));
+        Assert.Contains("does not take input", Play.Do("click ButtonShare "));
+        Play.Do("click GalaxyBtnUnSelect");
+        Assert.True(Play.Shown("SolarBtn"));
+        screen = Play.Do("click ButtonBack");
+        Assert.Contains("[EndPanel] TextScore: 42", screen);
+        Assert.DoesNotContain("[PlanetPanel]", screen);
+    }
+
+    [Fact]
+    public void SolarListShowsChipsAndUnlockedColoursAndInfoOnHold()
+    {
+        Saved(0, 0);
+        for (int i = 0; i < 5; i++) Play.Game.AddSpecialBlockChip("Mercury", 1);
+        Play.Game.AddSpecialBlockChip("Venus", 1);
+        UIManager.instance.ActivePlanetPanel(true);
+        Play.Do("click SolarBtn");
+        GameObject mercury = Item("Mercury", typeof(SolarItem));
+        GameObject venus = Item("Venus", typeof(SolarItem));
+        Assert.Equal("(Mercury)", mercury.transform.Find("TitleText/Title").GetComponent<Text>().text);
+        Assert.False(mercury.transform.Find("Obj/Lock").gameObject.activeSelf);
+        Assert.Equal("1/10)", venus.transform.Find("TitleText/Number").GetComponent<Text>().text);
+        Assert.True(venus.transform.Find("Obj/Lock").gameObject.activeSelf);
+        Play.Do("wait 0.05");
+        Assert.Equal(Color.white, mercury.transform.Find("Obj/RealObj/Mercury/Sprites/Body").GetComponent<Image>().color);
+        Assert.NotEqual(Color.white, venus.transform.Find("Obj/RealObj/Venus/Sprites/Body").GetComponent<Image>().color);
+
+        Touch("down", mercury);
+        Play.Do("wait 1.3");
+        Touch("move", mercury);
+        Assert.True(mercury.transform.Find("DownText").gameObject.activeSelf || mercury.transform.Find("UpText").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ChineseShareGoesToWeChat()
+    {
+        Saved(60, 60, "zh");
+        UIManager.instance.ActivePlanetPanel(true);
+        string screen = Play.Do("click ButtonShare ");
+        Assert.Contains("asked: wxshare: ", screen);
+        Assert.Contains("default_image_to_share.png", screen);
+    }
+}
