@@ -193,4 +193,106 @@ public class PlanetTests
         Assert.Contains("asked: wxshare: ", screen);
         Assert.Contains("default_image_to_share.png", screen);
     }
+
+    static string Current() { return Play.Find<OtherPlanetListController>("OtherPlanetPanel").GetCurrentObjName(); }
+    static bool ShareOther() { return Play.Find<Button>("ButtonShareOther").interactable; }
+
+    [Fact]
+    public void CarouselPlaysNewUnlocksATapSkipsArrowsAndSwipesPageItAndShareFollowsThePlanet()
+    {
+        Saved(100, 20);
+        Assert.Equal("Alpha Centauri Bb", Current());
+        Assert.False(Play.Find<CanvasGroup>("OtherPlanetPanel").interactable);
+        Play.Do("tap");
+        Assert.Equal("55Cancrie", Current());
+        Assert.Equal(2, ResourceManager.GetInstance().OwnedUnlockBlockPrefabs.Count);
+        Play.Do("wait 1.1");
+        Assert.Equal(3, ResourceManager.GetInstance().OwnedUnlockBlockPrefabs.Count);
+        Assert.Empty(ResourceManager.GetInstance().IncreasedUnlockBlockNames);
+        Assert.True(Play.Find<CanvasGroup>("OtherPlanetPanel").interactable);
+        Assert.True(ShareOther());
+
+        Play.Do("click ButtonRight", "wait 1");
+        Assert.Equal("Alpha Centauri A3", Current());
+        Assert.False(ShareOther());
+        Play.Do("down 540 960", "move 800 960", "wait 0.5", "up 800 960", "wait 1");
+        Assert.Equal("55Cancrie", Current());
+        Assert.True(ShareOther());
+        Play.Do("down 540 960", "move 300 960", "wait 0.5", "up 300 960", "wait 1");
+        Assert.Equal("Alpha Centauri A3", Current());
+    }
+
+    [Fact]
+    public void CarouselDoesNotPagePastItsEnds()
+    {
+        Saved(0, 0);
+        Play.Do("wait 0.1");
+        Assert.False(Play.Shown("ButtonLeft"));
+        Assert.Equal("no active button ButtonLeft", Play.Do("click ButtonLeft").Split('\n')[0]);
+        Play.Do("down 540 960", "move 800 960", "wait 0.5", "up 800 960", "wait 1");
+        Assert.Equal("Kepler-22b", Current());
+        Assert.Equal(10800, Play.Find<RectTransform>("Items").position.x, 1);
+
+        Play.Find<OtherPlanetListController>("OtherPlanetPanel").MoveToItem(19);
+        Play.Do("wait 0.1");
+        Assert.Equal("Blackhole", Current());
+        Assert.False(Play.Shown("ButtonRight"));
+        Play.Do("down 540 960", "move 300 960", "wait 0.5", "up 300 960", "wait 1");
+        Assert.Equal("Blackhole", Current());
+        Assert.Equal(10800 - 19 * 1080, Play.Find<RectTransform>("Items").position.x, 1);
+    }
+
+    [Fact]
+    public void CarouselFinishesAllNewUnlocksAtOnce()
+    {
+        Saved(100, 20);
+        OtherPlanetListController list = Play.Find<OtherPlanetListController>("OtherPlanetPanel");
+        list.DirectActiveAllUnlockPlanet();
+        Assert.Equal("55Cancrie", Current());
+        Assert.True(Play.Find<CanvasGroup>("OtherPlanetPanel").interactable);
+        Play.Do("wait 1.1");
+        Assert.Equal(3, ResourceManager.GetInstance().OwnedUnlockBlockPrefabs.Count);
+        Assert.Equal(100, (int)Play.Game.LastGameUnlockAccScore);
+    }
+
+    [Fact]
+    public void GalleryShowsReachedBlocksTheNewestTitleAndScoreAndBackStartsARound()
+    {
+        Saved(100, 20);
+        string screen = Play.Do("wait 0.1");
+        Assert.Contains("[BlockPanel] Level: A scorching super-Earth that may be rich in carbon. | AccScore: Energy: 100 | Text: Kepler-22b | Text: Alpha Centauri Bb | Text: 55Cancrie | Text: Unlocks at 200", screen);
+        screen = Play.Do("click Back", "wait 2");
+        Assert.DoesNotContain("[StartPanel]", screen);
+        Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
+        Assert.Equal(4, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled));
+    }
+
+    [Fact]
+    public void GuideShowsRoundOneHintsThenRoundTwoHintsAndATapEndsEach()
+    {
+        Play.NewInstall();
+        Play.Do("click ButtonStart", "wait 4.2");
+        Assert.Equal(GameManager.gameStatusEnum.Pause, Play.Game.gameStatus);
+        Assert.Contains("[NewGuide] Text: HotText", Play.Do("wait 1"));
+        Assert.Contains("[NewGuide] Text: HotText | Text: TapText | Text: AvoidText | Text: TargetText", Play.Do("wait 3"));
+        Play.Do("tap");
+        Assert.Contains("TargetText", Play.Do("wait 1.1"));
+        Assert.Contains("[NewGuide] \n", Play.Do("tap", "wait 1.1"));
+        Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
+        Assert.Equal(0, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled));
+
+        Play.Restart();
+        Assert.Equal(2, (int)Play.Game.GuideRound);
+        Play.Do("click ButtonStart", "wait 4.2");
+        Assert.Contains("[NewGuide] Text: TimeText\n", Play.Do("wait 1"));
+        Assert.Contains("[NewGuide] Text: HotText | Text: RechargeText | Text: TimeText", Play.Do("wait 2.1"));
+        Play.Do("tap", "wait 1.1");
+        Assert.False(Play.Game.NewGuide);
+        Play.Do("tap", "wait 1.1");
+        Assert.True(Play.Game.NewGuide);
+        Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
+        Assert.Equal(4, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled));
+        Play.Restart();
+        Assert.True(Play.Game.NewGuide);
+    }
 }
