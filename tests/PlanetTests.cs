@@ -295,4 +295,57 @@ public class PlanetTests
         Play.Restart();
         Assert.True(Play.Game.NewGuide);
     }
+
+    [Fact]
+    public void BlockConfigListsTypesSortedLimitsAndTheMax()
+    {
+        BlockConfig config = BlockConfig.GetInstance();
+        Assert.Equal(20, config.GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK).Count);
+        Assert.Equal(9, config.GetBlockList(Common.OBJECT_TYPE_SPECIAL_BLOCK).Count);
+        IList<int> scores = config.NeedUnlockBlockScoreList.Keys;
+        Assert.Equal(scores.OrderBy(k => k), scores);
+        Assert.Equal(20, scores[0]);
+        Assert.Equal(8000, config.MaxUnlockLevelScore);
+        Assert.Equal(50, config.GetBlockItem(101, "Pluto").ScoreLimit);
+        Assert.Equal(101, Common.GetObjectType(101005));
+        Assert.Equal(0, Common.GetObjectType(999));
+    }
+
+    [Fact]
+    public void HelpersPlaceTheNextCircleMeasureTheCameraBlinkPauseAndCountDown()
+    {
+        Saved(0, 0);
+        Play.Find<PlayerFactory>("Factories").CreateNew();
+        Assert.Equal(9f, Host.Objects.Single(o => o.name == "Circle(Clone)").transform.position.y, 3);
+        Dictionary<string, float> edges = Common.GetInstance().getCameraBoundary();
+        Assert.Equal(-2f, edges["bottomY"], 3);
+        Assert.Equal(5 * 1080f / 1920, edges["rightX"], 3);
+        Assert.Equal(-5 * 1080f / 1920, edges["leftX"], 3);
+        double today = (System.DateTime.Today - new System.DateTime(1970, 1, 1)).TotalSeconds;
+        Assert.InRange(Common.GetTodayStartSecond(), today, today + 1);
+
+        Play.Do("click ButtonStart", "wait 0.1");
+        Play.Find<ParticleBlink>("SplashSun").gameObject.SetActive(true);
+        Play.Do("wait 0.02");
+        Material splash = Play.Find<ParticleBlink>("SplashSun").GetComponent<Renderer>().material;
+        Color before = splash.GetColor("_TintColor");
+        Play.Do("wait 0.02");
+        Assert.NotEqual(before, splash.GetColor("_TintColor"));
+
+        PlayerSub body = Host.Objects.First(o => o.activeInHierarchy && o.GetComponent<PlayerSub>() != null).GetComponent<PlayerSub>();
+        ParticleSystem trail = body.transform.Find("Particles/Trail").GetComponent<ParticleSystem>();
+        trail.Play();
+        body.Pause();
+        Assert.True(trail.isPaused);
+        body.Resume();
+        Assert.True(trail.isPlaying);
+
+        GameObject clock = new GameObject("Clock");
+        Test test = clock.AddComponent<Test>();
+        test.time = clock.AddComponent<Text>();
+        Play.Do("wait 1.5");
+        Assert.Matches("^03:[45]\\d:\\d\\d$", test.time.text);
+        Play.Do("wait 4");
+        Assert.Equal("00:00:00", test.time.text);
+    }
 }
