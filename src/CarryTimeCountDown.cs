@@ -25,6 +25,7 @@ public class CarryTimeCountDown : MonoBehaviour {
     }
 	
 	public void TimeCount(){
+        gameObject.SetActive(true);
         currentCountSecond = countDownTime;
         // initCount stays 0 for the first counted frame, so the time shown starts exactly at
         // countDownTime. It is set to 1 afterwards.

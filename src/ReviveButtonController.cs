@@ -72,12 +72,14 @@ public class ReviveButtonController : MonoBehaviour
             revivePauseFlag = false;
 
             laterDead();
+            this.gameObject.SetActive(false);
         }
         else
         {
             revivePauseFlag = false;
 
             laterDead();
+            this.gameObject.SetActive(false);
         }
 
         AudioManager.instance.ResumeBackAudio();
