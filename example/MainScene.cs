@@ -207,8 +207,10 @@ public static class MainScene
         guideModel.rechargeText = Hint(guide, "RechargeText");
         guideModel.timeText = Hint(guide, "TimeText");
         GameObject guideBlock = Make("GuideBlock", null);
-        guideBlock.transform.position = new Vector3(-2, 5, 0);
+        guideBlock.transform.position = new Vector3(-2, 4.2f, 0);
         guideBlock.AddComponent<SpriteRenderer>().sprite = new Sprite("guideBlock", 0.6f, 0.6f);
+        guideBlock.AddComponent<CircleCollider2D>().radius = 0.3f;
+        guideBlock.AddComponent<Block>();
         guideBlock.AddComponent<NewGuideBlock>();
         guideBlock.SetActive(false);
         guideModel.block = guideBlock;

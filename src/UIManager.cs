@@ -199,7 +199,9 @@ public class UIManager : MonoBehaviour
         {
             return;
         }
-        endButtonController.UnlockOtherPlanetFlag = ResourceManager.GetInstance().IncreasedUnlockBlockNames.Count > 0;
+        // This game unlocked a planet when its score passed the threshold that was next before it.
+        GameManager gameManager = GameManager.GetInstance();
+        endButtonController.UnlockOtherPlanetFlag = gameManager.BeforeAccScore < gameManager.NextLevelScore && gameManager.AccScore >= gameManager.NextLevelScore;
         endButtonController.ActiveInit();
         endBannerController.ChangeImageObj();
     }

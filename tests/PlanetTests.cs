@@ -279,7 +279,7 @@ public class PlanetTests
         Assert.Contains("TargetText", Play.Do("wait 1.1"));
         Assert.Contains("[NewGuide] \n", Play.Do("tap", "wait 1.1"));
         Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
-        Assert.Equal(0, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled));
+        Assert.Equal(0, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled && o.name != "GuideBlock"));
 
         Play.Restart();
         Assert.Equal(2, (int)Play.Game.GuideRound);
@@ -291,7 +291,7 @@ public class PlanetTests
         Play.Do("tap", "wait 1.1");
         Assert.True(Play.Game.NewGuide);
         Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
-        Assert.Equal(4, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled));
+        Assert.Equal(4, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled && o.name != "GuideBlock"));
         Play.Restart();
         Assert.True(Play.Game.NewGuide);
     }
