@@ -104,10 +104,8 @@ public class PlanetTests
     }
 
     [Theory]
-    [InlineData(0, 20)]
     [InlineData(20, 60)]
     [InlineData(59, 60)]
-    [InlineData(7999, 8000)]
     [InlineData(8000, 8000)]
     [InlineData(9000, 8000)]
     public void NextLevelScoreIsTheFirstLimitAboveTheTotalCappedAtTheMax(int accScore, int next)

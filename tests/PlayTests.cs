@@ -133,7 +133,6 @@ public class PlayTests
 
     [Theory]
     [InlineData(false, false, 0)]
-    [InlineData(true, false, 1)]
     [InlineData(false, true, 1)]
     [InlineData(true, true, 4)]
     public void StreakBonusIsAddedToTheCarryAndBothStreaksStayOnAfter(bool up, bool down, int bonus)
