@@ -244,6 +244,7 @@ public class PlayTests
         Assert.True(player.intoSunPlayer.activeSelf && player.TrappedObjFlag);
         Assert.Equal(2, (int)Play.Game.CarryNum);
         Assert.True(Y < 3);
+        Assert.True(Host.Objects.First(o => o.name == "AudioManager").GetComponents<AudioSource>()[2].isPlaying);
         Play.Do("tap", "wait 0.3");
         Assert.True(Y > 3 && player.invincibleObj.activeSelf);
 
