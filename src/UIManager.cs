@@ -185,6 +185,7 @@ public class UIManager : MonoBehaviour
     public void EndGame()
     {
         currentPanel.SetActive(false);
+        startText.SetActive(false);
         DiActiveCarryTime();
         reviveButtonController.gameObject.SetActive(false);
         ActiveEndPanel(true);
