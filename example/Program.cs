@@ -88,10 +88,12 @@ public static class Session
         GameObject obj = GameObject.Find(name);
         Button button = obj == null ? null : obj.GetComponent<Button>();
         if (button == null) return "no active button " + name;
+        string refused = "button " + name + " does not take input";
+        if (!button.interactable) return refused;
         for (Transform t = obj.transform; t != null; t = t.parent)
         {
             CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (!button.interactable || (group != null && !group.interactable)) return "button " + name + " does not take input";
+            if (group != null && !group.interactable) return refused;
         }
         Vector3 point = obj.transform.position;
         Pointer(true, false, point, true);
