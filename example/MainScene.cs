@@ -283,18 +283,21 @@ public static class MainScene
         galaxy.standardItem = item;
 
         GameObject solarList = Ui("SolarList", panel, 0, 0, 1080, 1500);
+        GridLayoutGroup solarGrid = solarList.AddComponent<GridLayoutGroup>();
+        solarGrid.constraintCount = 2;
+        solarGrid.cellSize = new Vector2(500, 280);
+        solarGrid.spacing = new Vector2(20, 20);
         SolarListController solar = solarList.AddComponent<SolarListController>();
-        solar.standardLeftItem = SolarItemTemplate(solarList, "LeftItem", -250, canvas);
-        solar.standardRightItem = SolarItemTemplate(solarList, "RightItem", 250, canvas);
+        solar.standardLeftItem = SolarItemTemplate(solarList, "LeftItem", canvas);
+        solar.standardRightItem = SolarItemTemplate(solarList, "RightItem", canvas);
         buttons.galaxyPlanetListController = galaxy;
         buttons.solarListController = solar;
         return panel;
     }
 
-    static GameObject SolarItemTemplate(GameObject list, string name, float x, Canvas canvas)
+    static GameObject SolarItemTemplate(GameObject list, string name, Canvas canvas)
     {
         GameObject item = ListItem(list, name);
-        item.transform.localPosition = new Vector3(x, 0, 0);
         SolarItem solarItem = item.AddComponent<SolarItem>();
         solarItem.upText = InfoCard(item, "UpText");
         solarItem.downText = InfoCard(item, "DownText");

@@ -135,6 +135,10 @@ public class AudioManager : MonoBehaviour {
 	
 	public void ResumeBackAudio()
 	{
+		if(!GameManager.GetInstance().AudioEnable)
+		{
+			return;
+		}
 		backGroundAudioSource.Play();
 	}
 	

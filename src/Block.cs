@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A planet on a circle. In play it turns around its circle; touching the player knocks it, except
-/// for a special block (block config 101), which is collected instead.
+/// for a special block (block config 101), which is collected instead, and a shielded player.
 /// </summary>
 public class Block : MonoBehaviour
 {
@@ -51,6 +51,10 @@ public class Block : MonoBehaviour
             GameManager.GetInstance().AddSpecialBlockChip(blockName, 1);
             UIManager.instance.endBannerController.NextName = blockName;
             Destroy(gameObject);
+            return;
+        }
+        if (player.ReviveFlag)
+        {
             return;
         }
         player.CircleKnockDead();

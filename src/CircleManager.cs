@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Brings blockNum blocks onto the circle, spaced evenly: the pieces the player owns and the
-/// special pieces of this circle, taken in turn.
+/// Brings blockNum blocks onto the circle, spaced evenly, each drawn at random from the pieces the
+/// player owns and the special pieces of this circle.
 /// </summary>
 public class CircleManager : MonoBehaviour
 {
@@ -29,7 +29,7 @@ public class CircleManager : MonoBehaviour
         circle.SetActive(true);
         for (int i = 0; i < blockNum; i++)
         {
-            GameObject prefab = prefabs[i % prefabs.Count];
+            GameObject prefab = prefabs[Random.Range(0, prefabs.Count)];
             blocks.Add(BlockFactory.instance.CreateBlock(prefab, circle.transform, radius, 360f / blockNum * i));
         }
     }

@@ -266,6 +266,6 @@ public class Common : MonoBehaviour {
 		DateTime starttimeStample = new DateTime(1970, 1, 1);
 		TimeSpan intervalTime = DateTime.Now.Subtract(starttimeStample);
 		double passedSecond=DateTime.Now.Hour*3600+DateTime.Now.Minute*60+DateTime.Now.Second;
-		return intervalTime.TotalSeconds-passedSecond;
+		return Math.Floor(intervalTime.TotalSeconds)-passedSecond;
 	}
 }

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Panel of the other-planet carousel: starts its list with the unlockable planets in unlock-score
-/// order, refreshes it when shown, locks input during an unlock and switches its share button.
+/// order, refreshes it when shown, locks input during an unlock, and switches and binds its share
+/// button, which shares the current planet.
 /// </summary>
 public class OtherPlanetBtnController : MonoBehaviour
 {
@@ -28,6 +29,7 @@ public class OtherPlanetBtnController : MonoBehaviour
             imageWeixin.SetActive(false);
             share = imageShare;
         }
+        share.transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(Share);
 
         ResourceManager resourceManager = ResourceManager.GetInstance();
         List<GameObject> planetPrefabs = new List<GameObject>();
@@ -60,6 +62,20 @@ public class OtherPlanetBtnController : MonoBehaviour
     {
         canvasGroup.interactable = flag;
         canvasGroup.blocksRaycasts = flag;
+    }
+
+    private void Share()
+    {
+        string planetName = otherPlanetListController.GetCurrentObjName();
+        if (share == imageWeixin)
+        {
+            string message = HESingleton<Localizatron>.Instance.Translate("wxPlanetShare", "name", planetName);
+            HEShareKit.WXShareAppContent(message, message, ResourceManager.GetInstance().shareImagePath, Common.GetInstance().UrlToShare, 1);
+        }
+        else
+        {
+            HEPlatform.ShareWithScreenshot(HESingleton<Localizatron>.Instance.Translate("unlockPlanetShare", "name", planetName), Common.GetInstance().UrlToShare);
+        }
     }
 
     public void CloseShare()

@@ -233,8 +233,8 @@ public class Player : MonoBehaviour
 
         initPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 
-        // Until the guide is passed, the round's first move starts its hints.
-        if (!gameManager.NewGuide)
+        // Until the guide is passed, the round's first move starts its hints; a revive's move does not.
+        if (!gameManager.NewGuide && !reviveFlag)
         {
             if (gameManager.GuideRound == GameManager.NewGuideRoundEnum.First)
             {

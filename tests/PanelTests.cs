@@ -183,6 +183,9 @@ public class PanelTests
         Play.Do("click ButtonClose", "click ButtonStart", "wait 3.1", "tap");
         Assert.Equal(new[] { ui, obj }, new[] { s[0].OneShotCount, s[1].OneShotCount });
         Assert.False(s[2].isPlaying);
+        Play.Find<Player>("Player").CircleKnockDead();
+        Play.Do("click ButtonVidio");
+        Assert.False(s[2].isPlaying);
     }
 
     [Theory]

@@ -162,7 +162,11 @@ public class PlanetTests
     public void SolarListShowsChipsAndUnlockedColoursAndInfoOnHold()
     {
         Saved(0, 0);
-        for (int i = 0; i < 5; i++) Play.Game.AddSpecialBlockChip("Mercury", 1);
+        for (int i = 0; i < 15; i++)
+        {
+            Play.Game.AddSpecialBlockChip("Mercury", 1);
+            Play.Game.AddSpecialBlockChip("Earth", 1);
+        }
         Play.Game.AddSpecialBlockChip("Venus", 1);
         UIManager.instance.ActivePlanetPanel(true);
         Play.Do("click SolarBtn");
@@ -180,6 +184,7 @@ public class PlanetTests
         Play.Do("wait 1.3");
         Touch("move", mercury);
         Assert.True(mercury.transform.Find("DownText").gameObject.activeSelf || mercury.transform.Find("UpText").gameObject.activeSelf);
+        Assert.Single(Host.Objects, o => (o.name == "DownText" || o.name == "UpText") && o.activeInHierarchy && o.transform.parent.GetComponent<SolarItem>() != null);
     }
 
     [Fact]
@@ -190,6 +195,7 @@ public class PlanetTests
         string screen = Play.Do("click ButtonShare ");
         Assert.Contains("asked: wxshare: ", screen);
         Assert.Contains("default_image_to_share.png", screen);
+        Assert.Contains("asked: wxshare: 我在Solar Trek中发现了Kepler-22b", Play.Do("click ButtonShareOther"));
     }
 
     static string Current() { return Play.Find<OtherPlanetListController>("OtherPlanetPanel").GetCurrentObjName(); }
@@ -209,6 +215,7 @@ public class PlanetTests
         Assert.Empty(ResourceManager.GetInstance().IncreasedUnlockBlockNames);
         Assert.True(Play.Find<CanvasGroup>("OtherPlanetPanel").interactable);
         Assert.True(ShareOther());
+        Assert.Contains("asked: share: I just discovered 55Cancrie in Solar Trek! | http", Play.Do("click ButtonShareOther"));
 
         Play.Do("click ButtonRight", "wait 1");
         Assert.Equal("Alpha Centauri A3", Current());
@@ -276,6 +283,8 @@ public class PlanetTests
         Play.Do("tap");
         Assert.Contains("TargetText", Play.Do("wait 1.1"));
         Assert.Contains("[NewGuide] \n", Play.Do("tap", "wait 1.1"));
+        Play.Find<Player>("Player").CircleKnockDead();
+        Assert.DoesNotContain("TimeText", Play.Do("click ButtonVidio", "wait 1.1"));
         Assert.Equal(GameManager.gameStatusEnum.Start, Play.Game.gameStatus);
         Assert.Equal(0, Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Block>() != null && o.GetComponent<Block>().enabled && o.name != "GuideBlock"));
 
@@ -320,7 +329,7 @@ public class PlanetTests
         Assert.Equal(5 * 1080f / 1920, edges["rightX"], 3);
         Assert.Equal(-5 * 1080f / 1920, edges["leftX"], 3);
         double today = (System.DateTime.Today - new System.DateTime(1970, 1, 1)).TotalSeconds;
-        Assert.InRange(Common.GetTodayStartSecond(), today, today + 1);
+        Assert.Equal(today, Common.GetTodayStartSecond());
 
         Play.Do("click ButtonStart", "wait 0.1");
         Play.Find<ParticleBlink>("SplashSun").gameObject.SetActive(true);

@@ -230,7 +230,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void KnockOffersAReviveAVideoRevivesInTheSunWithShieldAndCarryASecondKnockDies()
+    public void KnockOffersAReviveAVideoRevivesInTheSunWithCarryAndAShieldThatHoldsTillUsedUp()
     {
         Round();
         player.SetCarryTrappedObj(false);
@@ -247,7 +247,12 @@ public class PlayTests
         Assert.True(Host.Objects.First(o => o.name == "AudioManager").GetComponents<AudioSource>()[2].isPlaying);
         Play.Do("tap", "wait 0.3");
         Assert.True(Y > 3 && player.invincibleObj.activeSelf);
+        Knock();
+        Assert.DoesNotContain("[EndPanel]", Play.Do("wait 1.2"));
+        Assert.True(player.gameObject.activeSelf);
 
+        Play.Do("tap", "wait 0.3");
+        player.ReachDestination();
         Assert.DoesNotContain("[RevivePanel]", Knock());
         Assert.Contains("[EndPanel]", Play.Do("wait 1.2"));
     }

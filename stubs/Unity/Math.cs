@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the value types Vector2, Vector3, Quaternion, Color, Rect,
-// Bounds and the Mathf helpers.
+// Bounds, the Mathf helpers and Random.
 using System;
 using System.Globalization;
 
@@ -211,5 +211,13 @@ namespace UnityEngine
         {
             return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
         }
+    }
+
+    public static class Random
+    {
+        static readonly System.Random random = new System.Random();
+
+        // An int from min up to, not including, max.
+        public static int Range(int min, int max) { return random.Next(min, max); }
     }
 }
