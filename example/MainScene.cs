@@ -262,10 +262,7 @@ public static class MainScene
 
         GameObject galaxyView = Ui("GalaxyView", panel, 0, 0, 1080, 1500);
         GameObject galaxyList = Ui("GalaxyList", galaxyView, 0, 0, 1080, 1500);
-        GridLayoutGroup grid = galaxyList.AddComponent<GridLayoutGroup>();
-        grid.constraintCount = 3;
-        grid.cellSize = new Vector2(300, 300);
-        grid.spacing = new Vector2(20, 20);
+        Grid(galaxyList, 3, new Vector2(300, 300), 20);
         GalaxyPlanetListController galaxy = galaxyList.AddComponent<GalaxyPlanetListController>();
         galaxy.planetButtonController = buttons;
         GameObject item = ListItem(galaxyList, "Item");
@@ -283,10 +280,7 @@ public static class MainScene
         galaxy.standardItem = item;
 
         GameObject solarList = Ui("SolarList", panel, 0, 0, 1080, 1500);
-        GridLayoutGroup solarGrid = solarList.AddComponent<GridLayoutGroup>();
-        solarGrid.constraintCount = 2;
-        solarGrid.cellSize = new Vector2(500, 280);
-        solarGrid.spacing = new Vector2(20, 20);
+        Grid(solarList, 2, new Vector2(500, 280), 20);
         SolarListController solar = solarList.AddComponent<SolarListController>();
         solar.standardLeftItem = SolarItemTemplate(solarList, "LeftItem", canvas);
         solar.standardRightItem = SolarItemTemplate(solarList, "RightItem", canvas);
@@ -317,10 +311,7 @@ public static class MainScene
         Button(panel, "Back", -400, 850);
         GameObject back = Ui("BlockListBack", panel, 0, 0, 1080, 1500);
         GameObject list = Ui("BlockList", back, 0, 0, 1080, 1500);
-        GridLayoutGroup grid = list.AddComponent<GridLayoutGroup>();
-        grid.constraintCount = 4;
-        grid.cellSize = new Vector2(250, 250);
-        grid.spacing = new Vector2(10, 10);
+        Grid(list, 4, new Vector2(250, 250), 10);
         list.AddComponent<BlockListController>();
     }
 
@@ -410,6 +401,14 @@ public static class MainScene
         Ui("RealObj", obj, 0, 0, 200, 200);
         Ui("Lock", obj, 0, 0, 200, 200);
         return item;
+    }
+
+    static void Grid(GameObject list, int columns, Vector2 cellSize, float spacing)
+    {
+        GridLayoutGroup grid = list.AddComponent<GridLayoutGroup>();
+        grid.constraintCount = columns;
+        grid.cellSize = cellSize;
+        grid.spacing = new Vector2(spacing, spacing);
     }
 
     static GameObject InfoCard(GameObject item, string name)
