@@ -350,7 +350,8 @@ public static class MainScene
         buttons.otherPlanetListController = list;
     }
 
-    // A planet prefab named as in block.json: Block, collider, Animator and sprite children.
+    // A planet prefab named as in block.json: Block, collider, Animator and sprite children, one of
+    // them in a group without a sprite of its own.
     static GameObject Planet(string name, int circleIndex, int order)
     {
         GameObject planet = Make(name, null);
@@ -365,6 +366,8 @@ public static class MainScene
         body.GetComponent<SpriteRenderer>().sortingOrder = 1;
         GameObject glow = Make("Glow", sprites);
         glow.AddComponent<SpriteRenderer>().sprite = new Sprite(name + "Glow", 0.8f, 0.8f);
+        GameObject band = Make("Band", Make("Ring", sprites));
+        band.AddComponent<SpriteRenderer>().sprite = new Sprite(name + "Ring", 1f, 0.3f);
         Host.MakePrefab(planet);
         return planet;
     }

@@ -120,12 +120,11 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Play restarts the source's assigned clip; one-shot sounds paused earlier are not resumed by
-	/// this.
+	/// Resumes the one-shot sounds paused by PauseUIAudio.
 	/// </summary>
 	public void ResumeUIAudio()
 	{
-		uiAudioSource.Play();
+		uiAudioSource.UnPause();
 	}
 
 	public void PauseBackAudio()

@@ -49,11 +49,12 @@ public class CarryTimeCountDown : MonoBehaviour {
 			return;
 		}
 		currentCountSecond = currentCountSecond - Time.deltaTime * initCount;
-        // Zero is shown at once. Every frame until deactivation can schedule another Invoke.
+        // Zero is shown at once, and the count stops so the death is scheduled only once.
         if(currentCountSecond <= 0){
             secondText.text = "00:";
             millisecondText.text = "00";
             microsecondText.text = ":00";
+            countDown = false;
             Invoke("ActiveDead", deadPreTime);
 		} else{
             int inSecond = (int)currentCountSecond;

@@ -259,6 +259,7 @@ public class EndButtonController : MonoBehaviour
         screenShot.Apply();
 
         byte[] bytes = screenShot.EncodeToJPG();
+        Destroy(screenShot);
         // Every share writes over the same file in persistent storage.
         string filename = (Path.Combine(Application.persistentDataPath, "Screenshot.jpg"));
         File.WriteAllBytes(filename, bytes);

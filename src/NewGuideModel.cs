@@ -57,7 +57,7 @@ public class NewGuideModel : MonoBehaviour {
         Destroy(energyBall);
         anim = this.gameObject.GetComponent<Animator>();
 		// When this is true, block and newGuideCircle are destroyed, which is why ActiveAll checks
-		// block against null.
+		// them against null.
 		if(GameManager.GetInstance().NewGuide){
 			Destroy(block);
 			Destroy(newGuideCircle);
@@ -170,8 +170,9 @@ public class NewGuideModel : MonoBehaviour {
 	//激活播放背景音乐
     private void ActiveAll()
     {
-        newGuideCircle.SetActive(false);
 	    // Unity's null check is also true for an object destroyed in Start.
+	    if(newGuideCircle!=null)
+	        newGuideCircle.SetActive(false);
 	    if(block!=null)
 	    	block.GetComponent<NewGuideBlock>().moveFlag = true;	
            

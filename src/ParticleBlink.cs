@@ -18,8 +18,8 @@ public class ParticleBlink : MonoBehaviour
     // 用于闪烁的颜色
     public Color[] blinkColor = new Color[]
     {
-        new Color(255,255,255,0),
-        new Color(255,255,255,255)
+        new Color(1,1,1,0),
+        new Color(1,1,1,1)
     };
 
 
@@ -93,5 +93,11 @@ public class ParticleBlink : MonoBehaviour
     private void StartBlink()
     {
         m_IsStartBlink = true;
+    }
+
+    // The material copy made in Start goes with this object.
+    void OnDestroy()
+    {
+        Destroy(m_Material);
     }
 }

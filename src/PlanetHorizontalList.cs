@@ -200,9 +200,13 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     private void ChangeChildOrder(Transform rootTrans,List<ItemAssistObj> childList)
     {
         childList.Sort();
-        // Detaching and re-adding in sorted order sets the sibling order, and local positions
-        // saved earlier are restored afterwards.
-        rootTrans.DetachChildren();
+        // Detaching and re-adding the listed children in sorted order sets their sibling order,
+        // and local positions saved earlier are restored afterwards. Children without a sprite
+        // stay where they are.
+        foreach (var item in childList)
+        {
+            item.gameObj.transform.SetParent(null);
+        }
         foreach (var item in childList)
         {
             item.gameObj.transform.SetParent(rootTrans);
@@ -551,7 +555,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
             //move to left
             return PlanetHorizontalList.MOVE_RIGHT;
         }
-        if (itemLimit[1] <= outLimit[1] + 0.01f)
+        if (itemLimit[1] <= outLimit[1] - 0.01f)
         {
             //move to right
             return PlanetHorizontalList.MOVE_LEFT;

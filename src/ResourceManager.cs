@@ -188,12 +188,12 @@ public class ResourceManager
 
 	public void AddOwnednUnlockBlock(){
 		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (100);
-		// Requires at least one queued piece. The front entries of increasedUnlockBlocks and
-		// increasedUnlockBlockNames must stay paired, so both are removed together.
-		BlockItemConfig itemInfo = blockList[increasedUnlockBlockNames[0]];
+		// Requires at least one queued piece. The piece's own name finds its config, since
+		// ClearIncreasedBlockNames may have emptied the names while pieces stay queued.
+		BlockItemConfig itemInfo = blockList[increasedUnlockBlocks[0].name];
 		ownedUnlockBlockPrefabs.Add(increasedUnlockBlocks[0]);
+		increasedUnlockBlockNames.Remove (increasedUnlockBlocks[0].name);
 		increasedUnlockBlocks.RemoveAt (0);
-		increasedUnlockBlockNames.RemoveAt (0);
 		gameManager.SetNewUnlockBlock ((int)gameManager.NewUnlockBlockNum + 1);
 		gameManager.SetLastGameUnlockAccScore (itemInfo.ScoreLimit);
 	}

@@ -229,7 +229,11 @@ public class SolarListController : MonoBehaviour {
 	private void ChangeChildOrder(Transform rootTrans, List<ItemAssistObj> childList)
 	{
 		childList.Sort();
-		rootTrans.DetachChildren();
+		// Only the listed children are detached; those without a sprite stay in place.
+		foreach(var ast in childList)
+		{
+			ast.gameObj.transform.SetParent(null);
+		}
 		foreach(var ast in childList)
 		{
 			ast.gameObj.transform.SetParent(rootTrans);

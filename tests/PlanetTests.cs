@@ -99,8 +99,13 @@ public class PlanetTests
         Assert.Equal(1, (int)Play.Game.NewUnlockBlockNum);
 
         Play.Restart();
-        Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(ResourceManager.GetInstance().OwnedUnlockBlockPrefabs));
-        Assert.Equal(new[] { "55Cancrie" }, ResourceManager.GetInstance().IncreasedUnlockBlockNames);
+        resources = ResourceManager.GetInstance();
+        Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(resources.OwnedUnlockBlockPrefabs));
+        Assert.Equal(new[] { "55Cancrie" }, resources.IncreasedUnlockBlockNames);
+        resources.ClearIncreasedBlockNames();
+        resources.AddOwnednUnlockBlock();
+        Assert.Equal("Kepler-22b,Alpha Centauri Bb,55Cancrie", Names(resources.OwnedUnlockBlockPrefabs));
+        Assert.Equal(100, (int)Play.Game.LastGameUnlockAccScore);
     }
 
     [Theory]
@@ -179,6 +184,7 @@ public class PlanetTests
         Play.Do("wait 0.05");
         Assert.Equal(Color.white, mercury.transform.Find("Obj/RealObj/Mercury/Sprites/Body").GetComponent<Image>().color);
         Assert.NotEqual(Color.white, venus.transform.Find("Obj/RealObj/Venus/Sprites/Body").GetComponent<Image>().color);
+        Assert.NotNull(mercury.transform.Find("Obj/RealObj/Mercury/Sprites/Ring/Band"));
 
         Touch("down", mercury);
         Play.Do("wait 1.3");
@@ -237,6 +243,7 @@ public class PlanetTests
         Play.Do("down 540 960", "move 800 960", "wait 0.5", "up 800 960", "wait 1");
         Assert.Equal("Kepler-22b", Current());
         Assert.Equal(10800, Play.Find<RectTransform>("Items").position.x, 1);
+        Assert.NotNull(Play.Find<RectTransform>("Items").GetChild(0).Find("InitObj/Kepler-22b/Sprites/Ring/Band"));
 
         Play.Find<OtherPlanetListController>("OtherPlanetPanel").MoveToItem(19);
         Play.Do("wait 0.1");
@@ -245,6 +252,8 @@ public class PlanetTests
         Play.Do("down 540 960", "move 300 960", "wait 0.5", "up 300 960", "wait 1");
         Assert.Equal("Blackhole", Current());
         Assert.Equal(10800 - 19 * 1080, Play.Find<RectTransform>("Items").position.x, 1);
+        Play.Do("down 540 960", "move 800 960", "wait 0.5", "up 800 960", "wait 1");
+        Assert.Equal(10800 - 18 * 1080, Play.Find<RectTransform>("Items").position.x, 1);
     }
 
     [Fact]

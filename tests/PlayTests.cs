@@ -210,9 +210,10 @@ public class PlayTests
 
         carry.TimeCount();
         Assert.Contains("Second: 02:", Play.Do("wait 3"));
-        string screen = Play.Do("wait 3");
+        string screen = Play.Do("wait 2.8");
         Assert.Contains("[EndPanel]", screen);
         Assert.False(player.gameObject.activeSelf);
+        Assert.False(carry.IsInvoking());
     }
 
     [Fact]
