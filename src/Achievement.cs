@@ -17,7 +17,7 @@ public class Achievement : MonoBehaviour
     public void CommitAchievements()
     {
         GameManager gameManager = GameManager.GetInstance();
-        Hashtable config = (Hashtable)MiniJSON.jsonDecode(AlllBlockConfig.Config);
+        Hashtable config = (Hashtable)MiniJSON.jsonDecode(AllBlockConfig.Config);
         foreach (DictionaryEntry entry in config)
         {
             string id = entry.Key.ToString();

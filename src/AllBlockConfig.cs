@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 所有方块成就
 /// </summary>
-public static class AlllBlockConfig
+public static class AllBlockConfig
 {
     /// <summary>
     /// JSON object keyed by id: 1000xx ids are background entries and 101xxx are solar system
