@@ -83,7 +83,7 @@ public class BlockConfig : BaseConfig {
 
 
             // Only type 100 blocks are indexed by unlock score and count toward the maximum.
-            if (blockType == 100)
+            if (blockType == Common.OBJECT_TYPE_UNLOCK_BLOCK)
             {
                 if (!needUnlockBlockScoreList.ContainsKey(newBlockItem.ScoreLimit))
                 {

@@ -58,7 +58,7 @@ public class BlockListController : MonoBehaviour {
     {
         GameObject temp = resourceManager.unlockBlockItemPrefab;
         SortedList<int, List<string>> itemList = resourceManager.BlockConfigList.NeedUnlockBlockScoreList;
-        Dictionary<string, BlockItemConfig> blockList = resourceManager.BlockConfigList.GetBlockList(100);
+        Dictionary<string, BlockItemConfig> blockList = resourceManager.BlockConfigList.GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK);
         foreach (KeyValuePair<int, List<string>> kv in itemList)
         {
             // Names within one score tier are sorted so the order is stable. Tiers come in

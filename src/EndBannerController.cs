@@ -64,7 +64,7 @@ public class EndBannerController : MonoBehaviour {
         currentObj = temp;
         currentObj.SetActive(true);
 
-        BlockItemConfig item = BlockConfig.GetInstance().GetBlockItem(101, nextName);
+        BlockItemConfig item = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, nextName);
         string name = HESingleton<Localizatron>.Instance.Translate(item.Name);
         TextName.gameObject.GetComponent<LocalizatronText>().SetLocalizatronKey("endBannerCollected", "name", name);
         nextName = string.Empty;

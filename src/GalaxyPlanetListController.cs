@@ -85,7 +85,7 @@ public class GalaxyPlanetListController : MonoBehaviour
         SortedList<int, List<string>> highScoreNeedUnlockBlockNameList = resourceManager.BlockConfigList.NeedUnlockBlockScoreList;
         // Key 100 must match the one UpdateBlockList passes to GetBlockItem; each block name must
         // exist here or the lookup throws.
-        Dictionary<string, BlockItemConfig> blockConfigList = resourceManager.BlockConfigList.GetBlockList(100);
+        Dictionary<string, BlockItemConfig> blockConfigList = resourceManager.BlockConfigList.GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK);
 
         List<GameObject> ownedUnlockBlockPrefabs = ResourceManager.GetInstance().OwnedUnlockBlockPrefabs;
         List<string> ownedBlockNameList = new List<string>();
@@ -193,7 +193,7 @@ public class GalaxyPlanetListController : MonoBehaviour
             {
                 childTrans.localScale = new Vector3(1, 1, 1);
             }
-            BlockItemConfig config = BlockConfig.GetInstance().GetBlockItem(100, childTrans.gameObject.name);
+            BlockItemConfig config = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_UNLOCK_BLOCK, childTrans.gameObject.name);
             GameObject titleText =childTrans.FindChild("TitleText").gameObject;
             GameObject number = titleText.transform.FindChild("Number").gameObject;
             if (!number.activeSelf)

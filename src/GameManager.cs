@@ -397,7 +397,7 @@ public class GameManager
         }
         // Only blocks that already have a saved chip count are loaded. A block never collected
         // stays out of the dictionary, and GetSpecialBlockChipNum returns 0 for it.
-        Dictionary<string, BlockItemConfig> blockDict = blockConfig.GetBlockList(101);
+        Dictionary<string, BlockItemConfig> blockDict = blockConfig.GetBlockList(Common.OBJECT_TYPE_SPECIAL_BLOCK);
         foreach (KeyValuePair<string, BlockItemConfig> kv in blockDict) {
             if (!ObscuredPrefs.HasKey(kv.Key)) {
                 continue;
@@ -640,7 +640,7 @@ public class GameManager
         if (!specialBlockChips.ContainsKey(name)) {
             specialBlockChips.Add(name, 0);
         }
-        Dictionary<string, BlockItemConfig> blockItemDict = blockConfig.GetBlockList(101);
+        Dictionary<string, BlockItemConfig> blockItemDict = blockConfig.GetBlockList(Common.OBJECT_TYPE_SPECIAL_BLOCK);
         // Chips stop at ScoreLimit. The unlock is recorded only on the exact step that reaches the
         // limit, so it fires once per block.
         if (specialBlockChips[name] >= blockItemDict[name].ScoreLimit) {
@@ -720,7 +720,7 @@ public class GameManager
     /// <returns></returns>
     public int GetOwnedSpecialBlocksNum()
     {
-        Dictionary<string, BlockItemConfig> blockItemDict = blockConfig.GetBlockList(101);
+        Dictionary<string, BlockItemConfig> blockItemDict = blockConfig.GetBlockList(Common.OBJECT_TYPE_SPECIAL_BLOCK);
         int totalNum = 0;
         foreach(KeyValuePair<string, ObscuredInt> kv in specialBlockChips) {
             // A block counts as owned once its chips reach that block's ScoreLimit.

@@ -17,7 +17,7 @@ public class OtherPlanetListController : PlanetHorizontalList
 	
 	protected override Dictionary<string, BlockItemConfig> GetUnlockBlockConfig()
 	{
-        return ResourceManager.GetInstance().BlockConfigList.GetBlockList(100);
+        return ResourceManager.GetInstance().BlockConfigList.GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK);
     }
     
     protected override void UnlockDeal(GameObject parentItem, BlockItemConfig blockItemConfig, bool unlock)

@@ -184,7 +184,7 @@ public class PlanetButtonController : MonoBehaviour
         {
             var count = ResourceManager.GetInstance().OwnedUnlockBlockPrefabs.Count;
             // "All planets" means owned count equals the size of block list 100.
-            var totalCount = BlockConfig.GetInstance().GetBlockList(100).Count;
+            var totalCount = BlockConfig.GetInstance().GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK).Count;
             if (count == totalCount)
             {
                 id = "allPlanetShare";

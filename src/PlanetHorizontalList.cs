@@ -48,7 +48,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     protected List<GameObject> currentObjList = new List<GameObject>();
     protected List<string> increasedUnlockBlockNames = new List<string>();
     protected bool touchMoveFlag = true;
-    private int endMoveDirction = 1;
+    private int endMoveDirction = MOVE_RIGHT;
     //保存每个物体的坐标，用于赋值当前星球
     private List<Vector3> positions = new List<Vector3>();
 
@@ -301,7 +301,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 return;
             }
             targetPos = positions[--this.currentIndex];
-            endMoveDirction = 1;
+            endMoveDirction = MOVE_RIGHT;
         }
         if (!next)
         {
@@ -310,7 +310,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 return;
             }
             targetPos = positions[++this.currentIndex];
-            endMoveDirction = 2;
+            endMoveDirction = MOVE_LEFT;
         }
         //页面游动状态
         this.pageFlag = true;
@@ -402,11 +402,11 @@ public abstract class PlanetHorizontalList : MonoBehaviour
             // Any drag, whatever its length, moves the list exactly one item width in the drag
             // direction.
             moveX = this.worldItemWidth;
-            endMoveDirction = 1;
+            endMoveDirction = MOVE_RIGHT;
 		}else if (moveX < 0)
 		{
             moveX = - this.worldItemWidth;
-            endMoveDirction = 2;
+            endMoveDirction = MOVE_LEFT;
 		}
         //如果moveX不等于0，并且物体还在边界内，则可以隔着沾的移动
 		if (moveX == 0 || CheckOverRange() > 0)
@@ -532,7 +532,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
 					}
 					// A leftward swipe snaps forward to the next slot (leftx - width); otherwise
 					// the list snaps back by leftx.
-					if (endMoveDirction == 2)
+					if (endMoveDirction == MOVE_LEFT)
 					{
 						MoveBack(leftx - worldItemWidth);
 						return;

@@ -107,7 +107,7 @@ public class PlanetItem : MonoBehaviour
                 disappearName = "MaskInfoUpOut";
             }
 
-            BlockItemConfig blockConfig = BlockConfig.GetInstance().GetBlockItem(100, this.gameObject.name);
+            BlockItemConfig blockConfig = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_UNLOCK_BLOCK, this.gameObject.name);
 
             GameObject title = currentText.transform.FindChild("Title").gameObject;
             GameObject info = currentText.transform.FindChild("Info").gameObject;

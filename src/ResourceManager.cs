@@ -153,7 +153,7 @@ public class ResourceManager
 			return;
 
 		SortedList<int, List<String>> needUnlockBlockScoreSortedList = BlockConfigList.NeedUnlockBlockScoreList;
-		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (100);
+		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (Common.OBJECT_TYPE_UNLOCK_BLOCK);
 
 		foreach (KeyValuePair<int, List<String>> needUnlockBlockScore in needUnlockBlockScoreSortedList) {
 			
@@ -187,7 +187,7 @@ public class ResourceManager
 	}
 
 	public void AddOwnednUnlockBlock(){
-		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (100);
+		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (Common.OBJECT_TYPE_UNLOCK_BLOCK);
 		// Requires at least one queued piece. The piece's own name finds its config, since
 		// ClearIncreasedBlockNames may have emptied the names while pieces stay queued.
 		BlockItemConfig itemInfo = blockList[increasedUnlockBlocks[0].name];

@@ -92,7 +92,7 @@ public class SolarItem : MonoBehaviour
 				disappearName = "MaskInfoUpOut";
 			}
 
-			BlockItemConfig blockConfig = BlockConfig.GetInstance().GetBlockItem(101, this.gameObject.name);
+			BlockItemConfig blockConfig = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, this.gameObject.name);
 
 			GameObject title = currentText.transform.FindChild("Title").gameObject;
 			GameObject info = currentText.transform.FindChild("Info").gameObject;

@@ -64,7 +64,7 @@ public class SolarListController : MonoBehaviour {
 				var numberObj = itemTitle.transform.FindChild("Number").gameObject;
 
 				titleObj.GetComponent<Text>().text =  "(" + localizatron.Translate(key, null, null);
-				var config = BlockConfig.GetInstance().GetBlockItem(101, key);
+				var config = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, key);
 				numberObj.GetComponent<Text>().text = String.Format("{0}/{1})", this.gameManager.GetSpecialBlockChipNum(key), config.ScoreLimit);
 
 				var itemBlockObj = itemObj.transform.FindChild("Obj").gameObject;
@@ -143,7 +143,7 @@ public class SolarListController : MonoBehaviour {
 				continue;
 			}
 
-			var config = BlockConfig.GetInstance().GetBlockItem(101, key);
+			var config = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, key);
 			var transNum = this.gameManager.GetSpecialBlockChipNum(key);
 			if (transNum >= config.ScoreLimit)
 			{
