@@ -56,7 +56,7 @@ public class BlockListController : MonoBehaviour {
 
     private void CreateBlockList()
     {
-        GameObject temp = resourceManager.unlockBlockItemPrefab;
+        GameObject itemPrefab = resourceManager.unlockBlockItemPrefab;
         SortedList<int, List<string>> itemList = resourceManager.BlockConfigList.NeedUnlockBlockScoreList;
         Dictionary<string, BlockItemConfig> blockList = resourceManager.BlockConfigList.GetBlockList(Common.OBJECT_TYPE_UNLOCK_BLOCK);
         foreach (KeyValuePair<int, List<string>> kv in itemList)
@@ -66,10 +66,10 @@ public class BlockListController : MonoBehaviour {
             kv.Value.Sort();
             foreach (string name in kv.Value)
             {
-                GameObject mater = GameObject.Instantiate(temp);
+                GameObject blockItem = GameObject.Instantiate(itemPrefab);
                 if ((int)gameManager.AccScore >= kv.Key)
                 {
-                    GameObject hexObj = mater.transform.FindChild("Image").gameObject;
+                    GameObject hexObj = blockItem.transform.FindChild("Image").gameObject;
                     //clone
                     GameObject clone = GameObject.Instantiate(resourceManager.NeedUnlockBlocks[name]);
                     //disable colliders and block behaviour
@@ -91,9 +91,9 @@ public class BlockListController : MonoBehaviour {
                     clone.transform.localScale = new Vector3(Xscale * blockScaleTimes, Yscale * blockScaleTimes, Zscale);
 
                     hexObj.SetActive(false);
-                    clone.transform.parent = mater.transform;
+                    clone.transform.parent = blockItem.transform;
                 }
-                GameObject text = mater.transform.FindChild("Text").gameObject;
+                GameObject text = blockItem.transform.FindChild("Text").gameObject;
                 if ((int)gameManager.AccScore >= kv.Key)
                 {
                     text.GetComponent<Text>().text = name;
@@ -104,8 +104,8 @@ public class BlockListController : MonoBehaviour {
                     text.GetComponent<Text>().text = l_text + blockList[name].ScoreLimit;
                 }
                 // The cell takes the block's name so UpdateBlockList can find it with FindChild.
-                mater.name = name;
-                mater.transform.SetParent(gameObject.transform);
+                blockItem.name = name;
+                blockItem.transform.SetParent(gameObject.transform);
             }
         }
     } 
@@ -132,8 +132,8 @@ public class BlockListController : MonoBehaviour {
 
         foreach (string listName in resourceManager.IncreasedUnlockBlockNames) {
             //set new
-            Transform UIObjTransform = gameObject.transform.FindChild(listName);
-            GameObject hexObj = UIObjTransform.FindChild("Image").gameObject;
+            Transform itemTransform = gameObject.transform.FindChild(listName);
+            GameObject hexObj = itemTransform.FindChild("Image").gameObject;
             // A hidden Image means that cell already shows its clone, so it is skipped to avoid a
             // duplicate.
             if (!hexObj.activeSelf)
@@ -156,9 +156,9 @@ public class BlockListController : MonoBehaviour {
             clone.transform.localScale = new Vector3(oldScale.x * blockScaleTimes, oldScale.y * blockScaleTimes, oldScale.z);
 
             hexObj.SetActive(false);
-            clone.transform.parent = UIObjTransform;
+            clone.transform.parent = itemTransform;
 
-            GameObject text = UIObjTransform.FindChild("Text").gameObject;
+            GameObject text = itemTransform.FindChild("Text").gameObject;
             text.GetComponent<Text>().text = listName;
         }
                 

@@ -7,17 +7,17 @@ using UnityEngine.UI;
 /// </summary>
 public class ColorFollow : MonoBehaviour {
 
-    private SpriteRenderer rendder;
+    private SpriteRenderer spriteRenderer;
     private Image image;
 
 	// Use this for initialization
 	void Start () {
-        rendder = gameObject.GetComponent<SpriteRenderer>();
+        spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
         image = gameObject.GetComponent<Image>();
     }
 	
 	// Update is called once per frame
 	void Update () {
-        image.color = rendder.color;
+        image.color = spriteRenderer.color;
     }
 }

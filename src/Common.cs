@@ -175,11 +175,11 @@ public class Common : MonoBehaviour {
 			string ok = HESingleton<Localizatron>.Instance.Translate("quitOK", null, null);
 			string cancel = HESingleton<Localizatron>.Instance.Translate("quitCancel", null, null);
 			
-			HEPlatform.ShowDialog(CommentCallBack, title, msg, string.Empty, ok, cancel);
+			HEPlatform.ShowDialog(QuitCallBack, title, msg, string.Empty, ok, cancel);
 		}
 	}
 	
-	void CommentCallBack(int selectedIndex) 
+	void QuitCallBack(int selectedIndex) 
 	{
 		switch (selectedIndex) 
 		{
@@ -231,11 +231,11 @@ public class Common : MonoBehaviour {
 		float rightX=mainCamera.transform.position.x+halfWidth;
 		float leftX=mainCamera.transform.position.x-halfWidth;
 
-		Dictionary<string, float> sbRet=new Dictionary<string,float>();
-		sbRet.Add("bottomY", bottomY);
-		sbRet.Add("rightX", rightX);
-		sbRet.Add("leftX", leftX);
-		return sbRet;
+		Dictionary<string, float> boundary=new Dictionary<string,float>();
+		boundary.Add("bottomY", bottomY);
+		boundary.Add("rightX", rightX);
+		boundary.Add("leftX", leftX);
+		return boundary;
 	}
 
 	public static int GetObjectType(int serverId)
@@ -263,8 +263,8 @@ public class Common : MonoBehaviour {
 	{
 		// Seconds since 1970-01-01 in local time, minus the seconds already elapsed today, gives
 		// the start of today. At 10:30:15, passedSecond is 37815.
-		DateTime starttimeStample = new DateTime(1970, 1, 1);
-		TimeSpan intervalTime = DateTime.Now.Subtract(starttimeStample);
+		DateTime epoch = new DateTime(1970, 1, 1);
+		TimeSpan intervalTime = DateTime.Now.Subtract(epoch);
 		double passedSecond=DateTime.Now.Hour*3600+DateTime.Now.Minute*60+DateTime.Now.Second;
 		return Math.Floor(intervalTime.TotalSeconds)-passedSecond;
 	}

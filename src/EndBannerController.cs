@@ -19,13 +19,13 @@ public class EndBannerController : MonoBehaviour {
         // throw.
         foreach (Sprite sprite in itemList)
         {
-            GameObject temp = (GameObject)GameObject.Instantiate(image, image.transform.position, image.transform.rotation); 
-            temp.name = sprite.name;
-            temp.GetComponent<Image>().sprite = sprite;
-            temp.transform.SetParent(image.transform.parent);
-            temp.transform.localScale = image.transform.localScale;
-            temp.SetActive(false);
-            gameImageList.Add(sprite.name, temp);
+            GameObject imageObj = (GameObject)GameObject.Instantiate(image, image.transform.position, image.transform.rotation); 
+            imageObj.name = sprite.name;
+            imageObj.GetComponent<Image>().sprite = sprite;
+            imageObj.transform.SetParent(image.transform.parent);
+            imageObj.transform.localScale = image.transform.localScale;
+            imageObj.SetActive(false);
+            gameImageList.Add(sprite.name, imageObj);
         }
     }
 
@@ -55,13 +55,13 @@ public class EndBannerController : MonoBehaviour {
             return;
         }
         // The name must be a key from itemList, or the lookup throws.
-        GameObject temp = gameImageList[nextName];
-        temp.SetActive(true);
+        GameObject imageObj = gameImageList[nextName];
+        imageObj.SetActive(true);
         if(currentObj != null)
         {
             currentObj.SetActive(false);
         }
-        currentObj = temp;
+        currentObj = imageObj;
         currentObj.SetActive(true);
 
         BlockItemConfig item = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, nextName);

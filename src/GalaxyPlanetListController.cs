@@ -153,7 +153,7 @@ public class GalaxyPlanetListController : MonoBehaviour
                 Transform trans = blockstarObj.transform;
                 // This has to run after the block is parented and scaled, because it reparents
                 // children and restores their saved local positions.
-                ChanegGameObjToUI(trans);
+                ChangeGameObjToUI(trans);
 
                 realObj.SetActive(false);
                 if (ownedBlockNameList.Contains(blockName))
@@ -216,7 +216,7 @@ public class GalaxyPlanetListController : MonoBehaviour
     /// If there are too many child objects in itself, then all modifications are eliminated in the UI and the original layout remains the same (if not changed, mainly to eliminate the impact on the overall layout)
     /// </summary>
     /// <param name="rootTrans"></param>
-    private void ChanegGameObjToUI(Transform rootTrans)
+    private void ChangeGameObjToUI(Transform rootTrans)
     {
         // Only two levels below the root are changed to images; deeper children keep their
         // SpriteRenderer.
@@ -262,18 +262,18 @@ public class GalaxyPlanetListController : MonoBehaviour
         // every child, so none are lost.
         rootTrans.DetachChildren();
 
-        foreach (ItemAssistObj itemAssisObj in childList)
+        foreach (ItemAssistObj itemAssistObj in childList)
         {
-            itemAssisObj.gameObj.transform.SetParent(rootTrans);
+            itemAssistObj.gameObj.transform.SetParent(rootTrans);
             // Order 10 marks an object without a sprite, which may have no RectTransform, so its
             // plain transform is used.
-            if (itemAssisObj.order == 10)
+            if (itemAssistObj.order == 10)
             {
-                itemAssisObj.gameObj.transform.localPosition = itemAssisObj.localPosition;   //Recovery position
+                itemAssistObj.gameObj.transform.localPosition = itemAssistObj.localPosition;   //Recovery position
             }
             else
             {
-                itemAssisObj.gameObj.GetComponent<RectTransform>().localPosition = itemAssisObj.localPosition;   //Recovery position
+                itemAssistObj.gameObj.GetComponent<RectTransform>().localPosition = itemAssistObj.localPosition;   //Recovery position
             }
 
         }
@@ -283,27 +283,27 @@ public class GalaxyPlanetListController : MonoBehaviour
     private void ChangeSpriteToImage(GameObject childObj, List<ItemAssistObj> childList)
     {
         Transform childTrans = childObj.transform;
-        Vector3 assisVec = new Vector3(childTrans.localPosition.x, childTrans.localPosition.y, childTrans.localPosition.z);
+        Vector3 localPos = new Vector3(childTrans.localPosition.x, childTrans.localPosition.y, childTrans.localPosition.z);
         SpriteRenderer childSpriteRenderer = childObj.GetComponent<SpriteRenderer>();
 
 
-        ItemAssistObj itemAssisObj = new ItemAssistObj();
-        childList.Add(itemAssisObj);
+        ItemAssistObj itemAssistObj = new ItemAssistObj();
+        childList.Add(itemAssistObj);
 
-        itemAssisObj.gameObj = childObj;
-        itemAssisObj.localPosition = assisVec;
+        itemAssistObj.gameObj = childObj;
+        itemAssistObj.localPosition = localPos;
 
         if (childSpriteRenderer == null)
         {
 
-            itemAssisObj.order = 10;
-            itemAssisObj.orderName = itemAssisObj.order + "_" + childObj.name;
+            itemAssistObj.order = 10;
+            itemAssistObj.orderName = itemAssistObj.order + "_" + childObj.name;
         }
         else
         {
 
-            itemAssisObj.order = childSpriteRenderer.sortingOrder;
-            itemAssisObj.orderName = childSpriteRenderer.sortingOrder + "_" + childObj.name;
+            itemAssistObj.order = childSpriteRenderer.sortingOrder;
+            itemAssistObj.orderName = childSpriteRenderer.sortingOrder + "_" + childObj.name;
             Image image = childObj.AddComponent<Image>();
             image.sprite = childSpriteRenderer.sprite;
 
@@ -378,7 +378,7 @@ public class GalaxyPlanetListController : MonoBehaviour
 
         increasedUnlockBlockNames.RemoveAt(0);//Remove the first object that has been unlocked
         // The block is counted as owned only after its animation has been shown and moved past.
-        ResourceManager.GetInstance().AddOwnednUnlockBlock();
+        ResourceManager.GetInstance().AddOwnedUnlockBlock();
 
         if (increasedUnlockBlockNames.Count == 0)
             return; // All unlocks shown, stop here

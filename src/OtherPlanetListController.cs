@@ -64,18 +64,18 @@ public class OtherPlanetListController : PlanetHorizontalList
     protected override void GetIncreasedUnlockBlockName()
     {
         //新解锁的星球
-        var identify = ResourceManager.GetInstance().IncreasedUnlockBlockNames;
+        var increasedNames = ResourceManager.GetInstance().IncreasedUnlockBlockNames;
 
         // A new-unlock marker is set only when the resource manager reports at least one newly
         // unlocked planet.
-        if (identify.Count > 0)
+        if (increasedNames.Count > 0)
         {
             GameManager.GetInstance().SetNewUnlockBlock(0);
         }
 
         // Names are appended, not replaced, so names still queued from an earlier call stay ahead
         // of these.
-        increasedUnlockBlockNames.AddRange(identify);
+        increasedUnlockBlockNames.AddRange(increasedNames);
     }
 
     protected override void RefreshUnlock(GameObject parentItem, BlockItemConfig blockItemConfig)
@@ -143,8 +143,8 @@ public class OtherPlanetListController : PlanetHorizontalList
             var preItem = currentObjList[currentIndex - 1];
             UnlockObj(preItem);
         }
-        var parrentItem = currentObjList[currentIndex];
-        var disableImage = parrentItem.transform.FindChild("Image").gameObject;
+        var parentItem = currentObjList[currentIndex];
+        var disableImage = parentItem.transform.FindChild("Image").gameObject;
 
         // If the lock image is already hidden, the planet counts as shown, and its name stays at
         // the head of the queue.
@@ -203,7 +203,7 @@ public class OtherPlanetListController : PlanetHorizontalList
 
         ResetTouch();
         // Runs once per finished unlock, including each pass of DirectActiveAllUnlockPlanet.
-        ResourceManager.GetInstance().AddOwnednUnlockBlock();
+        ResourceManager.GetInstance().AddOwnedUnlockBlock();
     }
 
     /// <summary>

@@ -48,7 +48,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     protected List<GameObject> currentObjList = new List<GameObject>();
     protected List<string> increasedUnlockBlockNames = new List<string>();
     protected bool touchMoveFlag = true;
-    private int endMoveDirction = MOVE_RIGHT;
+    private int endMoveDirection = MOVE_RIGHT;
     //保存每个物体的坐标，用于赋值当前星球
     private List<Vector3> positions = new List<Vector3>();
 
@@ -156,7 +156,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 objChild = itemObj.transform;
 			}
             //取SpriteRenderer替换成UGUI的Image
-            this.ChanegGameObjToUI(objChild);
+            this.ChangeGameObjToUI(objChild);
             //生成完UI后重新打开动画，防止更换Relative后动画莫名其妙变大
             anim.enabled = true;
             parentItem.transform.SetParent(itemListRectTransform);
@@ -172,7 +172,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     }
 
     //为了更换Relative的层级关系，所以必须把Relative改为Image
-    private void ChanegGameObjToUI(Transform rootTrans)
+    private void ChangeGameObjToUI(Transform rootTrans)
     {
         var childCount = rootTrans.childCount;
         var childList = new List<ItemAssistObj>();
@@ -226,12 +226,12 @@ public abstract class PlanetHorizontalList : MonoBehaviour
             return;
 		}
         //为了不更改原对象，保存相应属性后删除组件
-		var childAssitObj = new ItemAssistObj();
-		childAssitObj.order = render.sortingOrder;
-		childAssitObj.orderName = render.sortingOrder + "_" + childObj.name;
-        childAssitObj.localPosition = localPos;
-        childAssitObj.gameObj = childObj;
-        childList.Add(childAssitObj);
+		var childAssistObj = new ItemAssistObj();
+		childAssistObj.order = render.sortingOrder;
+		childAssistObj.orderName = render.sortingOrder + "_" + childObj.name;
+        childAssistObj.localPosition = localPos;
+        childAssistObj.gameObj = childObj;
+        childList.Add(childAssistObj);
         var image = childObj.AddComponent<Image>();
         image.sprite = render.sprite;
         childObj.AddComponent<ColorFollow>();
@@ -301,7 +301,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 return;
             }
             targetPos = positions[--this.currentIndex];
-            endMoveDirction = MOVE_RIGHT;
+            endMoveDirection = MOVE_RIGHT;
         }
         if (!next)
         {
@@ -310,7 +310,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 return;
             }
             targetPos = positions[++this.currentIndex];
-            endMoveDirction = MOVE_LEFT;
+            endMoveDirection = MOVE_LEFT;
         }
         //页面游动状态
         this.pageFlag = true;
@@ -402,11 +402,11 @@ public abstract class PlanetHorizontalList : MonoBehaviour
             // Any drag, whatever its length, moves the list exactly one item width in the drag
             // direction.
             moveX = this.worldItemWidth;
-            endMoveDirction = MOVE_RIGHT;
+            endMoveDirection = MOVE_RIGHT;
 		}else if (moveX < 0)
 		{
             moveX = - this.worldItemWidth;
-            endMoveDirction = MOVE_LEFT;
+            endMoveDirection = MOVE_LEFT;
 		}
         //如果moveX不等于0，并且物体还在边界内，则可以隔着沾的移动
 		if (moveX == 0 || CheckOverRange() > 0)
@@ -532,7 +532,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
 					}
 					// A leftward swipe snaps forward to the next slot (leftx - width); otherwise
 					// the list snaps back by leftx.
-					if (endMoveDirction == MOVE_LEFT)
+					if (endMoveDirection == MOVE_LEFT)
 					{
 						MoveBack(leftx - worldItemWidth);
 						return;
@@ -605,8 +605,8 @@ public abstract class PlanetHorizontalList : MonoBehaviour
         var itemCount = currentObjList.Count;
         for (var i = 0; i < itemCount; i++)
         {
-            var InitObj = currentObjList[i].transform.FindChild("InitObj").gameObject;
-            var objName = InitObj.transform.GetChild(0).name;
+            var initObj = currentObjList[i].transform.FindChild("InitObj").gameObject;
+            var objName = initObj.transform.GetChild(0).name;
 
             //刷新分数
             this.RefreshUnlock(currentObjList[i],blockConfigList[objName]);

@@ -186,7 +186,7 @@ public class ResourceManager
 		}
 	}
 
-	public void AddOwnednUnlockBlock(){
+	public void AddOwnedUnlockBlock(){
 		Dictionary<String, BlockItemConfig> blockList = BlockConfigList.GetBlockList (Common.OBJECT_TYPE_UNLOCK_BLOCK);
 		// Requires at least one queued piece. The piece's own name finds its config, since
 		// ClearIncreasedBlockNames may have emptied the names while pieces stay queued.

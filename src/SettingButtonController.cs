@@ -15,16 +15,16 @@ public class SettingButtonController : MonoBehaviour {
 
     private void bindBtnEvents()
     {
-        List<string> command = new List<string>();
-        command.Add("ButtonClose");
-        command.Add("ButtonCloseIAP");
-        command.Add("ButtonSound");
-        command.Add("ButtonAD");
-        command.Add("ButtonGlory");
+        List<string> buttonNameList = new List<string>();
+        buttonNameList.Add("ButtonClose");
+        buttonNameList.Add("ButtonCloseIAP");
+        buttonNameList.Add("ButtonSound");
+        buttonNameList.Add("ButtonAD");
+        buttonNameList.Add("ButtonGlory");
 
-        foreach (string go in command)
+        foreach (string btnName in buttonNameList)
         {
-            GameObject btnObj = transform.FindChild(go).gameObject;
+            GameObject btnObj = transform.FindChild(btnName).gameObject;
             
             Button button = btnObj.GetComponent<Button>();
             button.onClick.AddListener(() =>

@@ -47,11 +47,11 @@ public class SolarItem : MonoBehaviour
 		Vector3[] corners = new Vector3[4];
 		rectTrans.GetWorldCorners(corners);
 
-		Vector3 temp;
-		RectTransformUtility.ScreenPointToWorldPointInRectangle(canvas.transform as RectTransform, point, mainCamera, out temp);
+		Vector3 worldPoint;
+		RectTransformUtility.ScreenPointToWorldPointInRectangle(canvas.transform as RectTransform, point, mainCamera, out worldPoint);
 
-		if (temp.x > corners[2].x || temp.x < corners[0].x
-		    || temp.y > corners[2].y || temp.y < corners[0].y)
+		if (worldPoint.x > corners[2].x || worldPoint.x < corners[0].x
+		    || worldPoint.y > corners[2].y || worldPoint.y < corners[0].y)
 		{
 			return;
 		}

@@ -90,11 +90,11 @@ public class SolarListController : MonoBehaviour {
 				realBlock.transform.parent = itemRealBlockObj.transform;
 
 				Transform rootObj = realBlock.transform.GetChild(0);
-				ChanegGameObjToUI(rootObj);
+				ChangeGameObjToUI(rootObj);
 
 				if (this.gameManager.GetSpecialBlockChipNum(key) >= config.ScoreLimit)
 				{
-					this.ChanegGameObjLockStatus(rootObj, true);
+					this.ChangeGameObjLockStatus(rootObj, true);
 
 					itemLockObj.SetActive(false);
 					numberObj.SetActive(false);
@@ -104,7 +104,7 @@ public class SolarListController : MonoBehaviour {
 				}
 				else
 				{
-					this.ChanegGameObjLockStatus(rootObj, false);
+					this.ChangeGameObjLockStatus(rootObj, false);
 				}
 
 				itemObj.name = key;
@@ -144,11 +144,11 @@ public class SolarListController : MonoBehaviour {
 			}
 
 			var config = BlockConfig.GetInstance().GetBlockItem(Common.OBJECT_TYPE_SPECIAL_BLOCK, key);
-			var transNum = this.gameManager.GetSpecialBlockChipNum(key);
-			if (transNum >= config.ScoreLimit)
+			var chipNum = this.gameManager.GetSpecialBlockChipNum(key);
+			if (chipNum >= config.ScoreLimit)
 			{
 				var rootObj = itemBlockObj.FindChild("RealObj").GetChild(0).GetChild(0);
-				this.ChanegGameObjLockStatus(rootObj, true);
+				this.ChangeGameObjLockStatus(rootObj, true);
 
 				itemLockObj.SetActive(false);
 				numberObj.SetActive(false);
@@ -158,12 +158,12 @@ public class SolarListController : MonoBehaviour {
 			}
 			else
 			{
-				numberObj.GetComponent<Text>().text = String.Format("{0}/{1})", transNum, config.ScoreLimit);
+				numberObj.GetComponent<Text>().text = String.Format("{0}/{1})", chipNum, config.ScoreLimit);
 			}
 		}
 	}
 
-	private void ChanegGameObjLockStatus(Transform rootTrans, bool unlock)
+	private void ChangeGameObjLockStatus(Transform rootTrans, bool unlock)
 	{
 		var val = 255f;
 		if(!unlock)
@@ -195,7 +195,7 @@ public class SolarListController : MonoBehaviour {
 		}
 	}
 
-	private void ChanegGameObjToUI(Transform rootTrans)
+	private void ChangeGameObjToUI(Transform rootTrans)
 	{
 		int count = rootTrans.childCount;
 
@@ -244,7 +244,7 @@ public class SolarListController : MonoBehaviour {
 	private void ChangeSpriteToImage(GameObject childObj, List<ItemAssistObj> childList)
 	{
 		var localTrans = childObj.transform;
-		Vector3 localNum = new Vector3(localTrans.localPosition.x, localTrans.localPosition.y, localTrans.localPosition.z);
+		Vector3 localPos = new Vector3(localTrans.localPosition.x, localTrans.localPosition.y, localTrans.localPosition.z);
 
 		SpriteRenderer childRenderer = childObj.GetComponent<SpriteRenderer>();
 		if(childRenderer == null)
@@ -255,7 +255,7 @@ public class SolarListController : MonoBehaviour {
 		ItemAssistObj ast = new ItemAssistObj();
 		ast.order = childRenderer.sortingOrder;
 		ast.orderName = string.Format("{0}_{1}", childRenderer.sortingOrder, childObj.name);
-		ast.localPosition = localNum;
+		ast.localPosition = localPos;
 		ast.gameObj = childObj;
 
 		childList.Add(ast);

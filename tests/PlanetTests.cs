@@ -92,7 +92,7 @@ public class PlanetTests
 
         resources.AddBlocks(true);
         Assert.Equal(2, resources.IncreasedUnlockBlockNames.Count);
-        resources.AddOwnednUnlockBlock();
+        resources.AddOwnedUnlockBlock();
         Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(resources.OwnedUnlockBlockPrefabs));
         Assert.Equal(new[] { "55Cancrie" }, resources.IncreasedUnlockBlockNames);
         Assert.Equal(60, (int)Play.Game.LastGameUnlockAccScore);
@@ -103,7 +103,7 @@ public class PlanetTests
         Assert.Equal("Kepler-22b,Alpha Centauri Bb", Names(resources.OwnedUnlockBlockPrefabs));
         Assert.Equal(new[] { "55Cancrie" }, resources.IncreasedUnlockBlockNames);
         resources.ClearIncreasedBlockNames();
-        resources.AddOwnednUnlockBlock();
+        resources.AddOwnedUnlockBlock();
         Assert.Equal("Kepler-22b,Alpha Centauri Bb,55Cancrie", Names(resources.OwnedUnlockBlockPrefabs));
         Assert.Equal(100, (int)Play.Game.LastGameUnlockAccScore);
     }
