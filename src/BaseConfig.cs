@@ -15,12 +15,11 @@ public class BaseConfig
         this.configName = configName;
 
         //load config file text
-        string context = string.Empty;
         // Reads Resources/Config/<configName>. If no TextAsset exists there, the cast gives null
         // and the next line throws.
         TextAsset textAsset = Resources.Load("Config/" + configName) as TextAsset;
 
-        context = textAsset.text;
+        string context = textAsset.text;
         //change context
         config = (Hashtable)MiniJSON.jsonDecode(context);
 

@@ -20,7 +20,7 @@ public class BlockFactory : MonoBehaviour
 
     public GameObject CreateBlock(GameObject prefab, Transform circle, float radius, float angle)
     {
-        GameObject block = (GameObject)Instantiate(prefab);
+        GameObject block = Instantiate(prefab);
         block.GetComponent<Block>().Turn(circle, radius, angle);
         blocks.Add(block);
         return block;

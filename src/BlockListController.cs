@@ -31,7 +31,7 @@ public class BlockListController : MonoBehaviour {
         int constraintcount = group.constraintCount;
         // For example, 10 blocks in 4 columns need 3 rows, so the height is 3 cells plus 2
         // spacings.
-        float rowCount = Mathf.Ceil((float)resourceManager.NeedUnlockBlocks.Count / (float)constraintcount);
+        float rowCount = Mathf.Ceil((float)resourceManager.NeedUnlockBlocks.Count / constraintcount);
         float spacingY = group.spacing.y;
         float cellSizeY = group.cellSize.y;
         float contentHeight = cellSizeY * rowCount + spacingY * (rowCount - 1);
@@ -67,7 +67,7 @@ public class BlockListController : MonoBehaviour {
             foreach (string name in kv.Value)
             {
                 GameObject blockItem = GameObject.Instantiate(itemPrefab);
-                if ((int)gameManager.AccScore >= kv.Key)
+                if (gameManager.AccScore >= kv.Key)
                 {
                     GameObject hexObj = blockItem.transform.FindChild("Image").gameObject;
                     //clone
@@ -94,14 +94,13 @@ public class BlockListController : MonoBehaviour {
                     clone.transform.parent = blockItem.transform;
                 }
                 GameObject text = blockItem.transform.FindChild("Text").gameObject;
-                if ((int)gameManager.AccScore >= kv.Key)
+                if (gameManager.AccScore >= kv.Key)
                 {
                     text.GetComponent<Text>().text = name;
                 }
                 else
                 {
-                    string l_text = localizatron.Translate("defaultBlockText");
-                    text.GetComponent<Text>().text = l_text + blockList[name].ScoreLimit;
+                    text.GetComponent<Text>().text = localizatron.Translate("defaultBlockText") + blockList[name].ScoreLimit;
                 }
                 // The cell takes the block's name so UpdateBlockList can find it with FindChild.
                 blockItem.name = name;

@@ -19,7 +19,7 @@ public class EndBannerController : MonoBehaviour {
         // throw.
         foreach (Sprite sprite in itemList)
         {
-            GameObject imageObj = (GameObject)GameObject.Instantiate(image, image.transform.position, image.transform.rotation); 
+            GameObject imageObj = GameObject.Instantiate(image, image.transform.position, image.transform.rotation); 
             imageObj.name = sprite.name;
             imageObj.GetComponent<Image>().sprite = sprite;
             imageObj.transform.SetParent(image.transform.parent);

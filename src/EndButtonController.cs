@@ -210,7 +210,7 @@ public class EndButtonController : MonoBehaviour
 
         // Button order sets the callback index: the "no" text maps to 0, "good" to 1 and "idea" to
         // 2, as CommentCallBack expects.
-        HEPlatform.ShowDialog(new System.Action<int>(CommentCallBack),title, message, btnNoStr, btnGoodStr, btnIdeaStr);
+        HEPlatform.ShowDialog(CommentCallBack,title, message, btnNoStr, btnGoodStr, btnIdeaStr);
     }
     void CommentCallBack(int selectedIndex)
     {
@@ -261,7 +261,7 @@ public class EndButtonController : MonoBehaviour
         byte[] bytes = screenShot.EncodeToJPG();
         Destroy(screenShot);
         // Every share writes over the same file in persistent storage.
-        string filename = (Path.Combine(Application.persistentDataPath, "Screenshot.jpg"));
+        string filename = Path.Combine(Application.persistentDataPath, "Screenshot.jpg");
         File.WriteAllBytes(filename, bytes);
         StartCoroutine(ScreenShotShare(filename));
     }
@@ -280,11 +280,11 @@ public class EndButtonController : MonoBehaviour
         Color[] rpixels = result.GetPixels(0);
         // This reduces to 1/targetWidth, so the step in UV space is one target pixel. For
         // targetWidth 4, u takes the values 0, .25, .5 and .75.
-        float incX = (1.0f / (float)source.width) * ((float)source.width / (float)targetWidth);
-        float incY = (1.0f / (float)source.height) * ((float)source.height / (float)targetHeight);
+        float incX = (1.0f / source.width) * ((float)source.width / targetWidth);
+        float incY = (1.0f / source.height) * ((float)source.height / targetHeight);
         for (int px = 0; px < rpixels.Length; px++)
             rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
-                incY * ((float)Mathf.Floor(px / targetWidth)));
+                incY * Mathf.Floor(px / targetWidth));
         result.SetPixels(rpixels, 0);
         result.Apply();
         return result;

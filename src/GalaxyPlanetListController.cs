@@ -150,10 +150,9 @@ public class GalaxyPlanetListController : MonoBehaviour
 
                 blockstarObj.transform.localScale = new Vector3(newScale.x*blockScaleTimes, newScale.y * blockScaleTimes, newScale.z);
                 blockstarObj.transform.parent = realObj.transform;
-                Transform trans = blockstarObj.transform;
                 // This has to run after the block is parented and scaled, because it reparents
                 // children and restores their saved local positions.
-                ChangeGameObjToUI(trans);
+                ChangeGameObjToUI(blockstarObj.transform);
 
                 realObj.SetActive(false);
                 if (ownedBlockNameList.Contains(blockName))
@@ -283,7 +282,7 @@ public class GalaxyPlanetListController : MonoBehaviour
     private void ChangeSpriteToImage(GameObject childObj, List<ItemAssistObj> childList)
     {
         Transform childTrans = childObj.transform;
-        Vector3 localPos = new Vector3(childTrans.localPosition.x, childTrans.localPosition.y, childTrans.localPosition.z);
+        Vector3 localPos = childTrans.localPosition;
         SpriteRenderer childSpriteRenderer = childObj.GetComponent<SpriteRenderer>();
 
 

@@ -111,8 +111,7 @@ public class PlanetButtonController : MonoBehaviour
             case "ButtonShare ":
                 if (zhFlag)
                 {
-                    string imagePath = string.Empty;
-                    imagePath = ResourceManager.GetInstance().shareImagePath;
+                    string imagePath = ResourceManager.GetInstance().shareImagePath;
                     // The share message is passed as both title and description.
                     HEShareKit.WXShareAppContent(GetShareMessage(), GetShareMessage(), imagePath, Common.GetInstance().UrlToShare, 1);
                 }

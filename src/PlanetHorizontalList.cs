@@ -218,7 +218,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     {
         var trans = childObj.transform;
         // The position is captured before reparenting, which would otherwise shift it.
-        var localPos = new Vector3(trans.localPosition.x,trans.localPosition.y, trans.localPosition.z);
+        var localPos = trans.localPosition;
 
         var render = childObj.GetComponent<SpriteRenderer>();
 		if (render == null)
@@ -291,8 +291,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
     /// <param name="next">To left or right.</param>
     private void NextPage(bool next)
     {
-        Vector3 targetPos;
-        targetPos = new Vector3();
+        Vector3 targetPos = new Vector3();
         if (next)
         {
             // Paging stops at either end without moving the list.

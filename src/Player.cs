@@ -149,7 +149,7 @@ public class Player : MonoBehaviour
         }
 
         // A carrying player who starts falling outside the sun breaks the upward streak.
-        if (!speedDirection && (int)gameManager.CarryNum > 0 && !intoSunFlag)
+        if (!speedDirection && gameManager.CarryNum > 0 && !intoSunFlag)
         {
             gameManager.upContinueFlag = false;
         }
@@ -167,7 +167,7 @@ public class Player : MonoBehaviour
         }
 
         if (Input.GetMouseButtonDown (0)) {
-            if (!speedDirection && (int)gameManager.CarryNum == 0)
+            if (!speedDirection && gameManager.CarryNum == 0)
             {
                 gameManager.downContinueFlag = false;
             }
@@ -231,7 +231,7 @@ public class Player : MonoBehaviour
         rigbody.velocity = new Vector3 (0, 0, 0);
         rigbody.AddForce (new Vector3 (0, playerfactory.upSpeed, 0), ForceMode2D.Impulse);
 
-        initPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        initPos = transform.position;
 
         // Until the guide is passed, the round's first move starts its hints; a revive's move does not.
         if (!gameManager.NewGuide && !reviveFlag)

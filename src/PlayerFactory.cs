@@ -30,7 +30,6 @@ public class PlayerFactory : MonoBehaviour {
 
     public void CreateNew ()
     {
-        GameObject toCreate = objectPrefab;
         Vector3 newPos = lastCircle.transform.position;
         SpriteRenderer render = lastCircle.GetComponent<SpriteRenderer>();
         // The new circle sits the last circle's scaled half height plus bornInterval above the
@@ -38,6 +37,6 @@ public class PlayerFactory : MonoBehaviour {
         float lastHeight = render.sprite.bounds.extents.y * lastCircle.transform.localScale.y;
         newPos = new Vector3(newPos.x, newPos.y + lastHeight + bornInterval, newPos.z);
 
-        GameObject.Instantiate(toCreate, newPos, toCreate.transform.rotation);
+        GameObject.Instantiate(objectPrefab, newPos, objectPrefab.transform.rotation);
     }
 }

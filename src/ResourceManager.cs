@@ -105,16 +105,14 @@ public class ResourceManager
 
 	void LoadResources(){
 
-		GameObject[] needUnlockBlockPrefabsArray = blockFactory.needUnlockBlockPrefabs.ToArray ();
-		foreach (GameObject needUnlockBlockPrefab in needUnlockBlockPrefabsArray) {
+		foreach (GameObject needUnlockBlockPrefab in blockFactory.needUnlockBlockPrefabs) {
 			// Prefab names must be unique, because Add throws on a duplicate key.
 			needUnlockBlocks.Add (needUnlockBlockPrefab.name, needUnlockBlockPrefab);
 		}
 
-		GameObject[] specialBlockPrefabsArray = blockFactory.specialBlockPrefabs.ToArray ();
 		// Special pieces are grouped by circle index and ordered by specialOder. A repeated order
 		// within one circle throws on Add.
-		foreach (GameObject specialBlockPrefab in specialBlockPrefabsArray) {
+		foreach (GameObject specialBlockPrefab in blockFactory.specialBlockPrefabs) {
 			Block blockScript = specialBlockPrefab.GetComponent<Block> ();
 			if(!specialBlocks.ContainsKey(blockScript.specialCircleIndex)){
 				specialBlocks.Add (blockScript.specialCircleIndex, new SortedList<int, GameObject>());
@@ -149,7 +147,7 @@ public class ResourceManager
 		// Outside the initial load, nothing is unlocked unless the integer part of the accumulated
 		// score moved since the last game. The flag above is already set, so a later call does
 		// nothing either way.
-		if (!initBlock && (int)gameManager.BeforeAccScore == (int)gameManager.AccScore)
+		if (!initBlock && gameManager.BeforeAccScore == gameManager.AccScore)
 			return;
 
 		SortedList<int, List<String>> needUnlockBlockScoreSortedList = BlockConfigList.NeedUnlockBlockScoreList;
@@ -160,10 +158,10 @@ public class ResourceManager
 			// The thresholds are iterated in ascending key order, so the first one above the
 			// current score ends the loop. With AccScore 250 and keys 100, 200, 300, only 100 and
 			// 200 are visited.
-			if (needUnlockBlockScore.Key > (int)gameManager.AccScore)
+			if (needUnlockBlockScore.Key > gameManager.AccScore)
 				break;
 			
-			if (needUnlockBlockScore.Key <= (int)gameManager.BeforeAccScore && !initBlock) {
+			if (needUnlockBlockScore.Key <= gameManager.BeforeAccScore && !initBlock) {
 				continue;
 			}
 			
@@ -173,10 +171,10 @@ public class ResourceManager
 				// On the initial load, pieces at or below the last recorded unlock score count as
 				// already owned. Pieces above it are queued as newly unlocked, so blockTitle ends
 				// up holding the introduction of the last queued piece.
-				if (initBlock && needUnlockBlockScore.Key <= (int)gameManager.LastGameUnlockAccScore) {
+				if (initBlock && needUnlockBlockScore.Key <= gameManager.LastGameUnlockAccScore) {
 					ownedUnlockBlockPrefabs.Add (needUnlockBlocks [blockName]);
 				}
-				if (needUnlockBlockScore.Key > (int)gameManager.LastGameUnlockAccScore) {
+				if (needUnlockBlockScore.Key > gameManager.LastGameUnlockAccScore) {
 					increasedUnlockBlocks.Add (needUnlockBlocks [blockName]);
 					increasedUnlockBlockNames.Add (blockName);
 
@@ -194,7 +192,7 @@ public class ResourceManager
 		ownedUnlockBlockPrefabs.Add(increasedUnlockBlocks[0]);
 		increasedUnlockBlockNames.Remove (increasedUnlockBlocks[0].name);
 		increasedUnlockBlocks.RemoveAt (0);
-		gameManager.SetNewUnlockBlock ((int)gameManager.NewUnlockBlockNum + 1);
+		gameManager.SetNewUnlockBlock (gameManager.NewUnlockBlockNum + 1);
 		gameManager.SetLastGameUnlockAccScore (itemInfo.ScoreLimit);
 	}
 

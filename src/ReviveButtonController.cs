@@ -23,10 +23,8 @@ public class ReviveButtonController : MonoBehaviour
 
     private void bindBtnEvents()
     {
-        foreach (GameObject go in btnObjList)
+        foreach (GameObject btnObj in btnObjList)
         {
-            GameObject btnObj = go;
-
             Button button = btnObj.GetComponent<Button>();
             button.onClick.AddListener(() =>
             {

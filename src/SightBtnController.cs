@@ -21,7 +21,7 @@ public class SightBtnController : MonoBehaviour {
 	void Start () {
         this.rect = this.gameObject.GetComponent<RectTransform>().rect;
         this.btnRect = this.btnTransform.GetComponent<RectTransform>().rect;
-        this.initPos = new Vector3(this.btnTransform.localPosition.x, this.btnTransform.localPosition.y, this.btnTransform.localPosition.z);
+        this.initPos = this.btnTransform.localPosition;
 	}
 
     // Update is called once per frame

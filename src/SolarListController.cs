@@ -57,7 +57,7 @@ public class SolarListController : MonoBehaviour {
 
 				string key = value.Value.name;
 
-				var itemObj = GameObject.Instantiate(standObj) as GameObject;
+				var itemObj = GameObject.Instantiate(standObj);
 				itemObj.SetActive(true);
 				var itemTitle = itemObj.transform.FindChild("TitleText").gameObject;
 				var titleObj = itemTitle.transform.FindChild("Title").gameObject;
@@ -71,7 +71,7 @@ public class SolarListController : MonoBehaviour {
 				var itemRealBlockObj = itemBlockObj.transform.FindChild("RealObj").gameObject;
 				var itemLockObj = itemBlockObj.transform.FindChild("Lock").gameObject;
 
-				var realBlock = GameObject.Instantiate(value.Value) as GameObject;
+				var realBlock = GameObject.Instantiate(value.Value);
 				realBlock.name = key;
 				if(realBlock.GetComponent<BoxCollider2D>() != null)
 				{
@@ -244,7 +244,7 @@ public class SolarListController : MonoBehaviour {
 	private void ChangeSpriteToImage(GameObject childObj, List<ItemAssistObj> childList)
 	{
 		var localTrans = childObj.transform;
-		Vector3 localPos = new Vector3(localTrans.localPosition.x, localTrans.localPosition.y, localTrans.localPosition.z);
+		Vector3 localPos = localTrans.localPosition;
 
 		SpriteRenderer childRenderer = childObj.GetComponent<SpriteRenderer>();
 		if(childRenderer == null)
