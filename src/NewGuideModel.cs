@@ -98,7 +98,7 @@ public class NewGuideModel : MonoBehaviour {
 	        switch (setupNum)
 	        {
 	            case 1: hotText.SetActive(true); break;
-				case 2:tapText.SetActive(true);;break;
+				case 2:tapText.SetActive(true);break;
 				case 3: avoidText.SetActive(true); break;
 	            case 4: targetText.SetActive(true); break;
 	            // Returning here stops the self-scheduling chain.

@@ -94,8 +94,7 @@ public abstract class PlanetHorizontalList : MonoBehaviour
                 // Item i is reached by shifting the list left by i widths; e.g. with width 5 and
                 // start x 10, item 2 sits at x = 0.
                 var x = this.itemListTrans.position.x - i * worldItemWidth;
-                var vector3 = new Vector3(x, this.itemListTrans.position.y, this.itemListTrans.position.z);
-                this.positions.Add(vector3);
+                this.positions.Add(new Vector3(x, this.itemListTrans.position.y, this.itemListTrans.position.z));
             }
         }
         currentIndex = 0;

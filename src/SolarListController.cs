@@ -171,7 +171,7 @@ public class SolarListController : MonoBehaviour {
 			val = this.colorLock;
 		}
 
-		for(int count1 = rootTrans.childCount, i = 0; i < count1; i++)
+		for(int childCount = rootTrans.childCount, i = 0; i < childCount; i++)
 		{
 			var obj = rootTrans.GetChild(i).gameObject;
 			SpriteRenderer render = obj.GetComponent<SpriteRenderer>();
@@ -182,13 +182,13 @@ public class SolarListController : MonoBehaviour {
 
 			if(obj.transform.childCount > 0)
 			{
-				for(int count2 = obj.transform.childCount, j = 0; j < count2; j++)
+				for(int subChildCount = obj.transform.childCount, j = 0; j < subChildCount; j++)
 				{
 					var secObj = obj.transform.GetChild(j).gameObject;
-					SpriteRenderer render2 = secObj.GetComponent<SpriteRenderer>();
-					if(render2 != null)
+					SpriteRenderer subRender = secObj.GetComponent<SpriteRenderer>();
+					if(subRender != null)
 					{
-						render2.color = new Color(val / 255f, val / 255f, val / 255f);
+						subRender.color = new Color(val / 255f, val / 255f, val / 255f);
 					}
 				}
 			}
@@ -208,18 +208,18 @@ public class SolarListController : MonoBehaviour {
 
 			if(obj.transform.childCount > 0)
 			{
-				int count1 = obj.transform.childCount;
+				int subChildCount = obj.transform.childCount;
 
-				List<ItemAssistObj> childList2 = new List<ItemAssistObj>();
+				List<ItemAssistObj> subChildList = new List<ItemAssistObj>();
 
-				for(int j = 0; j < count1; j++)
+				for(int j = 0; j < subChildCount; j++)
 				{
-					var obj1 = obj.transform.GetChild(j).gameObject;
+					var subObj = obj.transform.GetChild(j).gameObject;
 
-					this.ChangeSpriteToImage(obj1, childList2);
+					this.ChangeSpriteToImage(subObj, subChildList);
 				}
 
-				this.ChangeChildOrder(obj.transform, childList2);
+				this.ChangeChildOrder(obj.transform, subChildList);
 			}
 		}
 
